@@ -4,6 +4,7 @@ using Microsoft.IdentityModel.Clients.ActiveDirectory;
 using MimeKit;
 using System;
 using System.Net.Http;
+using ExchMailbox;
 
 internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
 {

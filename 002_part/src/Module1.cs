@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Security;
+using VelmeRio;
 using Aspose.Email.Clients.Exchange;
 using Aspose.Email.Mapi;
 using Google.Apis.Calendar.v3.Data;
@@ -225,7 +226,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static Office365ManagerGcRoot* Office365ManagerGcRootAssign(Office365ManagerGcRoot* g, CAsposeEmailOffice365Manager target)
+	internal unsafe static Office365ManagerGcRoot* Office365ManagerGcRootAssign(Office365ManagerGcRoot* g, CDravilixOffice365ProjectLoginManager target)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)g);
 		GCHandle handle = (GCHandle)intPtr;
