@@ -41,7 +41,7 @@ namespace ExchangeStandIn
     /// One server, found by its host name. All members lock the server, so clients on several
     /// threads may share it.
     /// </summary>
-    public sealed class StandInExchangeServer
+    public sealed partial class StandInExchangeServer
     {
         private static readonly Dictionary<String, StandInExchangeServer> s_mapServers = new Dictionary<String, StandInExchangeServer>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<String, String> m_mapPasswords = new Dictionary<String, String>(StringComparer.OrdinalIgnoreCase);

@@ -36,7 +36,7 @@ internal partial class Module1
 	internal static void AfxThrowArchiveException(int cause, int lpszArchiveName) => throw new NotImplementedException("issue 3");
 	internal static int AfxFreeLibrary(int hInstLib) => throw new NotImplementedException("issue 3");
 	internal static int SetEvent(int hEvent) => throw new NotImplementedException("issue 3");
-	internal static void Sleep(uint dwMilliseconds) => throw new NotImplementedException("issue 3");
+	internal static void Sleep(uint dwMilliseconds) => System.Threading.Thread.Sleep((int)dwMilliseconds);
 	internal static void Sleep(int iMilliseconds) => Sleep((uint)iMilliseconds);
 	internal static void PostQuitMessage(int nExitCode) => throw new NotImplementedException("issue 3");
 	internal unsafe static void AssignString(ATL.CStringHolder* pDest, ATL.CStringHolder* pSrc) => throw new NotImplementedException("issue 3");
