@@ -2,15 +2,41 @@
 // client interface and folder and message infos that the project calls. The client works against
 // the stand-in Exchange server in stubs/ExchangeServer.
 using System;
+using System.Net;
+using ExchangeStandIn;
+
+namespace Aspose.Email.Clients
+{
+    /// <summary>A user name with an OAuth access token instead of a password.</summary>
+    public class OAuthNetworkCredential : NetworkCredential
+    {
+        public OAuthNetworkCredential(string userName, string accessToken) : base(userName, (string)null)
+        {
+            AccessToken = accessToken;
+        }
+
+        public string AccessToken { get; }
+    }
+}
 
 namespace Aspose.Email.Clients.Exchange
 {
+    /// <summary>A folder, named by its URI (the server's folder id).</summary>
     public class ExchangeFolderInfo
     {
+        public string Uri { get; set; }
     }
 
     public class ExchangeMessageInfo
     {
+    }
+
+    /// <summary>An error answer from the server.</summary>
+    public class ExchangeException : Exception
+    {
+        public ExchangeException(string message) : base(message)
+        {
+        }
     }
 }
 
@@ -21,6 +47,85 @@ namespace Aspose.Email.Clients.Exchange.WebService
     public interface IEWSClient : IDisposable
     {
         ExchangeVersion ServerVersion { get; }
+        ExchangeFolderInfo GetFolderInfo(string folder);
+        bool FolderExists(string parentFolderUri, string folderName, out ExchangeFolderInfo folder);
+        ExchangeFolderInfo CreateFolder(string parentFolderUri, string name, string folderClass);
+    }
+
+    /// <summary>
+    /// The EWS client of one mailbox. Every call is a request to the server at the mailbox URL's
+    /// host, which first checks the access token; the credential's user names the mailbox. A folder
+    /// is named by its URI or by the distinguished name "msgfolderroot" or "publicfoldersroot".
+    /// </summary>
+    public sealed class EWSClient : IEWSClient
+    {
+        private readonly Uri m_pMailboxUri;
+        private readonly OAuthNetworkCredential m_pCredential;
+        private bool m_bDisposed;
+
+        private EWSClient(string strMailboxUri, OAuthNetworkCredential pCredential)
+        {
+            m_pMailboxUri = new Uri(strMailboxUri);
+            m_pCredential = pCredential;
+        }
+
+        /// <summary>Connects: the server must accept the token and hold the user's mailbox.</summary>
+        public static IEWSClient GetEWSClient(string mailboxUri, ICredentials credentials)
+        {
+            EWSClient pClient = new EWSClient(mailboxUri, (OAuthNetworkCredential)credentials);
+            pClient.Connect(out _);
+            return pClient;
+        }
+
+        // The stand-in server keeps no version of its own; it answers as the newest one named here.
+        public ExchangeVersion ServerVersion => ExchangeVersion.Exchange2016;
+
+        public ExchangeFolderInfo GetFolderInfo(string folder)
+        {
+            return new ExchangeFolderInfo { Uri = ResolveFolder(folder, out _).Id };
+        }
+
+        /// <summary>Looks for the child folder by display name, ignoring case as Exchange does.</summary>
+        public bool FolderExists(string parentFolderUri, string folderName, out ExchangeFolderInfo folder)
+        {
+            StandInFolder pChild = ResolveFolder(parentFolderUri, out _).Folders.Find(p => string.Equals(p.DisplayName, folderName, StringComparison.OrdinalIgnoreCase));
+            folder = pChild == null ? null : new ExchangeFolderInfo { Uri = pChild.Id };
+            return pChild != null;
+        }
+
+        public ExchangeFolderInfo CreateFolder(string parentFolderUri, string name, string folderClass)
+        {
+            StandInFolder pParent = ResolveFolder(parentFolderUri, out StandInExchangeServer pServer);
+            return new ExchangeFolderInfo { Uri = pServer.AddFolder(pParent, name, folderClass).Id };
+        }
+
+        public void Dispose()
+        {
+            m_bDisposed = true;
+        }
+
+        private StandInMailbox Connect(out StandInExchangeServer pServer)
+        {
+            if (m_bDisposed)
+            {
+                throw new ObjectDisposedException(nameof(EWSClient));
+            }
+            pServer = StandInExchangeServer.Find(m_pMailboxUri);
+            if (pServer.CheckToken(m_pCredential.AccessToken) == null)
+            {
+                throw new ExchangeException("The remote server returned an error: (401) Unauthorized.");
+            }
+            return pServer.FindMailbox(m_pCredential.UserName) ?? throw new ExchangeException("The SMTP address has no mailbox associated with it.");
+        }
+
+        private StandInFolder ResolveFolder(string strFolder, out StandInExchangeServer pServer)
+        {
+            StandInMailbox pMailbox = Connect(out pServer);
+            StandInFolder pFolder = string.Equals(strFolder, "publicfoldersroot", StringComparison.OrdinalIgnoreCase) ? pServer.PublicFoldersRoot
+                : string.Equals(strFolder, "msgfolderroot", StringComparison.OrdinalIgnoreCase) ? pMailbox.Root
+                : pServer.FindFolder(pMailbox.Root, strFolder) ?? pServer.FindFolder(pServer.PublicFoldersRoot, strFolder);
+            return pFolder ?? throw new ExchangeException("The specified folder could not be found in the store.");
+        }
     }
 }
 

@@ -1,0 +1,105 @@
+using System;
+using ExchangeStandIn;
+using Xunit;
+
+public unsafe class LoginManagerTests
+{
+    private const string Sep = "<<DravilixTagX12>>";
+    private const string User = "ann@contoso.test";
+
+    private static CDravilixOffice365ProjectLoginManager NewManager(string strHost, DateTime dtTokenExpires, out StandInExchangeServer pServer, out StandInMailbox pMailbox)
+    {
+        pServer = StandInExchangeServer.Start(strHost);
+        pMailbox = pServer.AddMailbox(User, "pw");
+        return new CDravilixOffice365ProjectLoginManager { m_sAutoAcsessToken = pServer.IssueToken(User, dtTokenExpires) };
+    }
+
+    private static CDravilixOffice365ProjectLoginManager LoggedIn(string strHost, out StandInExchangeServer pServer, out StandInMailbox pMailbox)
+    {
+        CDravilixOffice365ProjectLoginManager pManager = NewManager(strHost, DateTime.UtcNow.AddHours(1), out pServer, out pMailbox);
+        ST_ErrorInfo info = default;
+        Assert.True(pManager.Login("https://" + strHost + "/EWS/Exchange.asmx", User, &info));
+        return pManager;
+    }
+
+    private static StandInFolder Child(StandInFolder pParent, string strName)
+    {
+        return Assert.Single(pParent.Folders, p => p.DisplayName == strName);
+    }
+
+    [Fact]
+    public void FolderPathIsCreatedOnceUnderMailboxRoot()
+    {
+        CDravilixOffice365ProjectLoginManager pManager = LoggedIn("mbx.login.test", out _, out StandInMailbox pMailbox);
+        ST_ErrorInfo info = default;
+        string strPath = "Export" + Sep + Sep + "2024" + Sep + "Jan";
+        string strClasses = "IPF.Note" + Sep + Sep + "IPF.Appointment" + Sep + "IPF.Contact";
+
+        Assert.True(pManager.GetFolderHandele(strPath, strClasses, &info));
+        StandInFolder pExport = Child(pMailbox.Root, "Export");
+        StandInFolder p2024 = Child(pExport, "2024");
+        StandInFolder pJan = Child(p2024, "Jan");
+        Assert.Equal(new[] { "IPF.Note", "IPF.Appointment" }, new[] { pExport.FolderClass, p2024.FolderClass });
+        Assert.Equal(pJan.Id, pManager.m_CurrentExchangeFolderInfo.Uri);
+
+        // A second call finds the same folders and creates none.
+        Assert.True(pManager.GetFolderHandele(strPath, strClasses, &info));
+        Assert.Equal(pJan.Id, pManager.m_CurrentExchangeFolderInfo.Uri);
+        Assert.Equal(5, pMailbox.Root.Folders.Count);
+        Assert.Single(pExport.Folders);
+        Assert.Single(p2024.Folders);
+    }
+
+    [Fact]
+    public void PublicFolderPathIsCreatedWithFolderClasses()
+    {
+        CDravilixOffice365ProjectLoginManager pManager = LoggedIn("pub.login.test", out StandInExchangeServer pServer, out StandInMailbox pMailbox);
+        ST_ErrorInfo info = default;
+
+        Assert.True(pManager.GetPublicFolderHandele("Shared" + Sep + "Team" + Sep + "Week", Sep + "IPM.Appointment" + Sep + "IPM.Task", &info));
+        StandInFolder pShared = Child(pServer.PublicFoldersRoot, "Shared");
+        StandInFolder pTeam = Child(pShared, "Team");
+        Assert.Equal(new[] { "IPF.Note", "IPF.Appointment" }, new[] { pShared.FolderClass, pTeam.FolderClass });
+        Assert.Equal(Child(pTeam, "Week").Id, pManager.m_CurrentExchangeFolderInfo.Uri);
+        Assert.Equal(4, pMailbox.Root.Folders.Count);
+    }
+
+    [Fact]
+    public void FolderJobsFailBeforeLoginAndWithExpiredToken()
+    {
+        CDravilixOffice365ProjectLoginManager pManager = NewManager("old.login.test", DateTime.UtcNow.AddMinutes(-1), out _, out _);
+        ST_ErrorInfo info = default;
+        Assert.False(pManager.GetFolderHandele("A", "IPF.Note", &info));
+        Assert.False(pManager.GetPublicFolderHandele("A", "IPF.Note", &info));
+
+        Assert.False(pManager.Login("https://old.login.test/EWS/Exchange.asmx", User, &info));
+        Assert.Contains("(401) Unauthorized", new string(info.strErrorMessage));
+        Assert.False(pManager.GetFolderHandele("A", "IPF.Note", &info));
+        Assert.False(pManager.GetPublicFolderHandele("A", "IPF.Note", &info));
+    }
+
+    [Fact]
+    public void FailingCreateFillsErrorRecord()
+    {
+        CDravilixOffice365ProjectLoginManager pManager = LoggedIn("restart.login.test", out _, out _);
+        ST_ErrorInfo info = default;
+
+        // A restarted server no longer knows the session's token.
+        StandInExchangeServer.Start("restart.login.test");
+        Assert.False(pManager.GetFolderHandele("A" + Sep + "B", "IPF.Note" + Sep + "IPF.Note", &info));
+        Assert.Equal("The remote server returned an error: (401) Unauthorized.", new string(info.strErrorMessage));
+    }
+
+    [Fact]
+    public void DisposeClosesSession()
+    {
+        CDravilixOffice365ProjectLoginManager pManager = LoggedIn("close.login.test", out _, out _);
+        Aspose.Email.Clients.Exchange.WebService.IEWSClient pClient = pManager.m_pIEWSClient;
+        ST_ErrorInfo info = default;
+
+        pManager.Dispose();
+        Assert.Null(pManager.m_pIEWSClient);
+        Assert.Throws<ObjectDisposedException>(() => pClient.GetFolderInfo("msgfolderroot"));
+        Assert.False(pManager.GetFolderHandele("A", "IPF.Note", &info));
+    }
+}
