@@ -39,7 +39,7 @@ public unsafe class LoginManagerTests
         StandInFolder pExport = Child(pMailbox.Root, "Export");
         StandInFolder p2024 = Child(pExport, "2024");
         StandInFolder pJan = Child(p2024, "Jan");
-        Assert.Equal(new[] { "IPF.Note", "IPF.Appointment" }, new[] { pExport.FolderClass, p2024.FolderClass });
+        Assert.Equal(new[] { "IPF.Note", "IPF.Appointment", "IPF.Contact" }, new[] { pExport.FolderClass, p2024.FolderClass, pJan.FolderClass });
         Assert.Equal(pJan.Id, pManager.m_CurrentExchangeFolderInfo.Uri);
 
         // A second call finds the same folders and creates none.
@@ -59,8 +59,9 @@ public unsafe class LoginManagerTests
         Assert.True(pManager.GetPublicFolderHandele("Shared" + Sep + "Team" + Sep + "Week", Sep + "IPM.Appointment" + Sep + "IPM.Task", &info));
         StandInFolder pShared = Child(pServer.PublicFoldersRoot, "Shared");
         StandInFolder pTeam = Child(pShared, "Team");
-        Assert.Equal(new[] { "IPF.Note", "IPF.Appointment" }, new[] { pShared.FolderClass, pTeam.FolderClass });
-        Assert.Equal(Child(pTeam, "Week").Id, pManager.m_CurrentExchangeFolderInfo.Uri);
+        StandInFolder pWeek = Child(pTeam, "Week");
+        Assert.Equal(new[] { "IPF.Note", "IPF.Appointment", "IPF.Task" }, new[] { pShared.FolderClass, pTeam.FolderClass, pWeek.FolderClass });
+        Assert.Equal(pWeek.Id, pManager.m_CurrentExchangeFolderInfo.Uri);
         Assert.Equal(4, pMailbox.Root.Folders.Count);
     }
 

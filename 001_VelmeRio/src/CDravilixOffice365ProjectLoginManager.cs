@@ -130,7 +130,7 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
 
         if (strFolderName != "")
         {
-            m_CurrentExchangeFolderInfo = CreateFolder(m_CurrentExchangeFolderInfo, strFolderName, strTempContainer, strError);
+            m_CurrentExchangeFolderInfo = CreateFolder(m_CurrentExchangeFolderInfo, strFolderName, strContainerClass, strError);
         }
 
         // Success depends only on the last folder info being non-null. An empty path with no
@@ -201,6 +201,7 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
 
         if (strFolderName != "")
         {
+            strTempContainer = strContainerClass;
             if (strTempContainer == "")
             {
 
