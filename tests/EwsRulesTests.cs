@@ -141,6 +141,29 @@ public class EwsRulesTests : IDisposable
         Assert.Null(m_pManager.GetMultiValueArray(null));
     }
 
+    [Fact]
+    public void ReleasingEmptiesTheCachedCollections()
+    {
+        FindItemsResults<Item> pItems = new FindItemsResults<Item>();
+        pItems.Items.Add(new EmailMessage());
+        pItems.Items.Add(new Item());
+        pItems.HighlightTerms.Add(new HighlightTerm());
+        m_pManager.m_pItemCollection = pItems;
+        m_pManager.m_pStrItemCollectionError = "page failed";
+        m_pManager.ReleseItemCollectionData();
+        Assert.Null(m_pManager.m_pItemCollection);
+        Assert.Null(m_pManager.m_pStrItemCollectionError);
+        Assert.Empty(pItems.Items);
+        Assert.Empty(pItems.HighlightTerms);
+
+        FindFoldersResults pFolders = new FindFoldersResults();
+        pFolders.Folders.Add(new Folder());
+        pFolders.Folders.Add(new Folder());
+        m_pManager.ReleseFolderCollectionData(pFolders);
+        Assert.Empty(pFolders.Folders);
+        m_pManager.ReleseFolderCollectionData(null);
+    }
+
     private static Byte[] Values(params Byte[][] arrValues)
     {
         List<Byte> arrData = new List<Byte>();
