@@ -1,6 +1,9 @@
 // Stand-in for the Windows platform that the job program was written for: MFC, ATL, Win32 and
-// the C++ runtime, as the calls Module1 makes to them. No windows are drawn.
+// the C++ runtime, as the calls Module1 makes to them. This file: the records, Sleep, libraries
+// and the base-class calls; see the other files here for memory, kernel objects, archives and
+// messages. No windows are drawn.
 using System;
+using System.Collections.Generic;
 
 internal struct CObject { }
 internal struct CRuntimeClass { }
@@ -26,27 +29,70 @@ internal static class ATL
 
 internal partial class Module1
 {
-	internal unsafe static void* @new(uint cb) => throw new NotImplementedException("issue 3");
-	internal unsafe static void delete(void* p, uint cb) => throw new NotImplementedException("issue 3");
-	internal unsafe static void DeleteCObject(void* p) => throw new NotImplementedException("issue 3");
-	internal unsafe static void ___CxxCallUnwindDelDtor(delegate*<void*, void> pDeleter, void* p) => throw new NotImplementedException("issue 3");
-	internal unsafe static uint ArchiveRead(CArchive* ar, void* lpBuf, uint nMax) => throw new NotImplementedException("issue 3");
-	internal unsafe static void ArchiveWrite(CArchive* ar, void* lpBuf, uint nMax) => throw new NotImplementedException("issue 3");
-	internal static void AfxThrowInvalidArgException() => throw new NotImplementedException("issue 3");
-	internal static void AfxThrowArchiveException(int cause, int lpszArchiveName) => throw new NotImplementedException("issue 3");
-	internal static int AfxFreeLibrary(int hInstLib) => throw new NotImplementedException("issue 3");
-	internal static int SetEvent(int hEvent) => throw new NotImplementedException("issue 3");
+	// Libraries by handle (index + 1) with their reference counts. Nothing is mapped: the count is
+	// what AfxFreeLibrary acts on.
+	private static readonly List<string> s_rgLibraryNames = new List<string>();
+	private static readonly List<int> s_rgLibraryRefs = new List<int>();
+	private unsafe static CRuntimeClass* s_pCWinThreadClass;
+
 	internal static void Sleep(uint dwMilliseconds) => System.Threading.Thread.Sleep((int)dwMilliseconds);
 	internal static void Sleep(int iMilliseconds) => Sleep((uint)iMilliseconds);
-	internal static void PostQuitMessage(int nExitCode) => throw new NotImplementedException("issue 3");
-	internal unsafe static void AssignString(ATL.CStringHolder* pDest, ATL.CStringHolder* pSrc) => throw new NotImplementedException("issue 3");
-	internal unsafe static int CWndDefault(CWnd* pWnd) => throw new NotImplementedException("issue 3");
-	internal unsafe static void CDialogRelease(CDialog* pDlg) => throw new NotImplementedException("issue 3");
-	internal unsafe static void CWinAppRelease(CWinApp* pApp) => throw new NotImplementedException("issue 3");
-	internal unsafe static int CWinAppExitInstance(CWinApp* pApp) => throw new NotImplementedException("issue 3");
-	internal unsafe static int CWinThreadExitInstance(CWinThread* pThread) => throw new NotImplementedException("issue 3");
-	internal unsafe static CRuntimeClass* GetCWinThreadRuntimeClass() => throw new NotImplementedException("issue 3");
-	internal unsafe static CMultiLock* MultiLockConstruct(CMultiLock* pThis, CSyncObject** ppObjects, uint dwCount, int bInitialLock) => throw new NotImplementedException("issue 3");
-	internal unsafe static void MultiLockDestroy(CMultiLock* pThis) => throw new NotImplementedException("issue 3");
-	internal unsafe static uint MultiLockLock(CMultiLock* pThis, uint dwTimeOut, int bWaitForAll, uint dwWakeMask) => throw new NotImplementedException("issue 3");
+
+	internal static int AfxLoadLibrary(string lpszModuleName)
+	{
+		lock (s_rgLibraryNames)
+		{
+			int num = s_rgLibraryNames.IndexOf(lpszModuleName);
+			if (num < 0)
+			{
+				num = s_rgLibraryNames.Count;
+				s_rgLibraryNames.Add(lpszModuleName);
+				s_rgLibraryRefs.Add(0);
+			}
+			s_rgLibraryRefs[num]++;
+			return num + 1;
+		}
+	}
+
+	// As FreeLibrary: 0 (failure) for a handle that is not loaded.
+	internal static int AfxFreeLibrary(int hInstLib)
+	{
+		lock (s_rgLibraryNames)
+		{
+			if (hInstLib < 1 || hInstLib > s_rgLibraryRefs.Count || s_rgLibraryRefs[hInstLib - 1] == 0)
+			{
+				return 0;
+			}
+			s_rgLibraryRefs[hInstLib - 1]--;
+			return 1;
+		}
+	}
+
+	// The app's CWinApp part holds nothing here that needs releasing.
+	internal unsafe static void CWinAppRelease(CWinApp* pApp)
+	{
+	}
+
+	internal unsafe static int CWinAppExitInstance(CWinApp* pApp)
+	{
+		return Module1.CWinThreadExitInstance((CWinThread*)pApp);
+	}
+
+	// The exit code: that of the quit posted on this thread.
+	internal unsafe static int CWinThreadExitInstance(CWinThread* pThread)
+	{
+		return t_iExitCode;
+	}
+
+	// CWinThread's runtime class record: +0 its object size (its part ends at +68, where the
+	// export threads' own fields start).
+	internal unsafe static CRuntimeClass* GetCWinThreadRuntimeClass()
+	{
+		if (s_pCWinThreadClass == null)
+		{
+			s_pCWinThreadClass = (CRuntimeClass*)Module1.@new(4U);
+			*(int*)s_pCWinThreadClass = 68;
+		}
+		return s_pCWinThreadClass;
+	}
 }
