@@ -35,10 +35,3 @@ internal struct Office365ManagerGcRoot { }
 internal struct GSuiteManagerGcRoot { }
 internal struct ExchangeMessageInfoGcRoot { }
 internal struct MapiMessageGcRoot { }
-
-/// <summary>
-/// The G Suite mailbox manager: the job program only keeps a reference to it in a GC root.
-/// </summary>
-internal class CDravilixGSuiteMailboxManager
-{
-}
