@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Linq;
 
 namespace Microsoft.Exchange.WebServices.Data
 {
@@ -63,10 +62,6 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         public ExtendedPropertyDefinition(Int32 iTag, MapiPropertyType iType)
         {
-            if (iTag < 0 || iTag > 0xFFFF)
-            {
-                throw new ArgumentOutOfRangeException(nameof(iTag));
-            }
             Tag = iTag;
             MapiType = iType;
         }
