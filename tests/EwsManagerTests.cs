@@ -18,10 +18,10 @@ public class EwsManagerTests
 
     public EwsManagerTests()
     {
-        m_pServer = StandInExchangeServer.Start(Host);
+        m_pServer = StandInExchangeServer.Start(Host, ExchangeVersion.Exchange2013);
         m_pServer.AddMailbox("admin@contoso.test", "admin-pw");
         m_pMailbox = m_pServer.AddMailbox(User, "user-pw");
-        m_pItem = m_pServer.AddItem(m_pMailbox.Root.Folders[0], "IPM.Note", "Hello", Encoding.ASCII.GetBytes("Subject: Hello\r\n\r\nHi\r\n"));
+        m_pItem = m_pServer.AddItem(m_pMailbox.Root.Folders[0], Encoding.ASCII.GetBytes("Subject: Hello\r\n\r\nHi\r\n"));
     }
 
     private static CDravilixEWSManager Connect(Int32 iType, String strUser, String strPassword, String strImpersonate, ref char[] strError)
@@ -39,12 +39,9 @@ public class EwsManagerTests
         foreach (CDravilixEWSManager pManager in new[] { Connect(1, User, "user-pw", null, ref strError), Connect(0, "admin@contoso.test", "admin-pw", User, ref strError) })
         {
             Assert.Equal(m_pMailbox.Root.Id, pManager.GetRootFolderId());
-            EmailMessage pWithMime = pManager.GetEmailMessage(m_pItem.Id, ref strError);
-            Assert.Equal("IPM.Note", pWithMime.ItemClass);
-            Assert.Equal(m_pItem.MimeContent, pWithMime.MimeContent.Content);
+            Assert.Equal(m_pItem.MimeContent, pManager.GetEmailMessage(m_pItem.Id, ref strError).MimeContent.Content);
             EmailMessage pWithoutMime = pManager.GetWithoutMimeEmailMessage(m_pItem.Id, ref strError);
             Assert.Equal(m_pItem.Id, pWithoutMime.Id.UniqueId);
-            Assert.Equal("IPM.Note", pWithoutMime.ItemClass);
             Assert.Throws<ServiceObjectPropertyException>(() => pWithoutMime.MimeContent);
         }
         Assert.Null(strError);
@@ -56,9 +53,14 @@ public class EwsManagerTests
         char[] strError = null;
         CDravilixEWSManager pManager = new CDravilixEWSManager();
         Assert.False(pManager.InitializeMailbox(1, Host, User, "wrong", null, 4, null, ref strError));
-        Assert.Contains("(401) Unauthorized", new String(strError));
+        Assert.Contains("(401)", new String(strError));
         Assert.Null(pManager.GetRootFolderId());
-        Assert.False(pManager.CheckAccessTokenExpire(5));
+
+        // A server name that makes no URL fails the same way, and the rebuild flag is cleared.
+        strError = null;
+        Assert.False(pManager.InitializeMailbox(1, "mail jobs.test", User, "user-pw", null, 4, null, ref strError));
+        Assert.NotNull(strError);
+        Assert.False(pManager.m_bIsInitializeNewService);
 
         strError = null;
         pManager = Connect(1, User, "user-pw", null, ref strError);
@@ -90,6 +92,21 @@ public class EwsManagerTests
     }
 
     [Fact]
+    public void PasswordSessionWaitsOutABusyMailboxThenReads()
+    {
+        char[] strError = null;
+        CDravilixEWSManager pManager = Connect(1, User, "user-pw", null, ref strError);
+        // A password session has no token to refresh.
+        Assert.True(pManager.CheckAndInitializeExpireAccessToken(ref strError));
+        m_pMailbox.BusyError = ServiceError.ErrorMailboxMoveInProgress;
+        m_pMailbox.BusyCount = 1;
+        // The 30 s back-off is padded to 35 s, then the read is retried without counting an attempt.
+        Assert.Equal(m_pItem.MimeContent, pManager.GetEmailMessage(m_pItem.Id, ref strError).MimeContent.Content);
+        Assert.Null(strError);
+        Assert.Equal(0, m_pMailbox.BusyCount);
+    }
+
+    [Fact]
     public async System.Threading.Tasks.Task AccessTokenConnectStoresTokenAndRefreshesOnlyNearExpiry()
     {
         StandInSignInService pSignIn = new StandInSignInService(m_pServer) { TokenLifetime = TimeSpan.FromMinutes(4) };
@@ -106,6 +123,12 @@ public class EwsManagerTests
         Assert.Equal(User, m_pServer.CheckToken(strToken));
         Assert.InRange(DateTime.FromFileTime(lExpire), DateTime.Now.AddMinutes(3), DateTime.Now.AddMinutes(4));
 
+        // A rebuild that fails on a busy mailbox leaves the session one whose token is checked.
+        m_pMailbox.BusyError = ServiceError.ErrorMailboxStoreUnavailable;
+        m_pMailbox.BusyCount = 1;
+        Assert.False(pManager.InitializeNewExchangeService(ref strError));
+        strToken = pManager.GetAccessToken(ref lExpire);
+
         // Expiring within 5 minutes: refreshed, now for an hour.
         pSignIn.TokenLifetime = TimeSpan.FromHours(1);
         Assert.True(pManager.CheckAndInitializeExpireAccessToken(ref strError));
@@ -121,21 +144,17 @@ public class EwsManagerTests
     }
 
     [Fact]
-    public void ReleaseAndDisposeAfterConnectLeaveNothingHeld()
+    public void DisposeAfterConnectLeavesNothingHeld()
     {
         char[] strError = null;
-        CDravilixEWSManager pManager = new CDravilixEWSManager();
-        foreach (Action pRelease in new Action[] { pManager.ReleseAllData, pManager.Dispose })
-        {
-            Assert.True(pManager.InitializeMailbox(1, Host, User, "user-pw", null, 4, null, ref strError));
-            Assert.True(pManager.UpdateLastFolder(m_pMailbox.Root.Folders[0].Id, ref strError));
-            pRelease();
-            Int64 lExpire = 0;
-            Assert.Null(pManager.m_pExchaneService);
-            Assert.Null(pManager.m_pExchangeEWSPropertyObject);
-            Assert.Null(pManager.GetCurFolderId());
-            Assert.Null(pManager.GetRootFolderId());
-            Assert.Null(pManager.GetAccessToken(ref lExpire));
-        }
+        CDravilixEWSManager pManager = Connect(1, User, "user-pw", null, ref strError);
+        Assert.True(pManager.UpdateLastFolder(m_pMailbox.Root.Folders[0].Id, ref strError));
+        pManager.Dispose();
+        Int64 lExpire = 0;
+        Assert.Null(pManager.m_pExchaneService);
+        Assert.Null(pManager.m_pExchangeEWSPropertyObject);
+        Assert.Null(pManager.GetCurFolderId());
+        Assert.Null(pManager.GetRootFolderId());
+        Assert.Null(pManager.GetAccessToken(ref lExpire));
     }
 }

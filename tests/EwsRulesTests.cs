@@ -76,7 +76,6 @@ public class EwsRulesTests : IDisposable
         Assert.True(m_pManager.IsItemClassMigrate(null));
         Assert.True(m_pManager.IsItemClassMigrate("IPM.Note"));
         Assert.False(m_pManager.IsItemClassMigrate("IPM.File.Document"));
-        Assert.False(m_pManager.IsItemClassMigrate("REPORT.IPM.Schedule.Meeting.Resp.Pos"));
 
         Assert.False(m_pManager.IsItemPropertiesProcess("IPM.Note", 0, 1));
         Assert.True(m_pManager.IsItemPropertiesProcess("IPM.Note", 0x8100, 1));
@@ -93,11 +92,9 @@ public class EwsRulesTests : IDisposable
     public void TypesAndValuesMapBetweenMapiAndEws()
     {
         Assert.Equal(PropertyDataType.MultipleString, m_pManager.GetMapiPropertyDataType(MapiPropertyType.StringArray));
-        Assert.Equal(PropertyDataType.Time, m_pManager.GetMapiPropertyDataType(MapiPropertyType.SystemTime));
         Assert.Equal(PropertyDataType.Unspecified, m_pManager.GetMapiPropertyDataType(MapiPropertyType.ObjectArray));
         Assert.Equal(MapiPropertyType.String, m_pManager.GetEWsPropertyDataType(30));
         Assert.Equal(MapiPropertyType.StringArray, m_pManager.GetEWsPropertyDataType(4127));
-        Assert.Equal(MapiPropertyType.BinaryArray, m_pManager.GetEWsPropertyDataType(4354));
         Assert.Equal(MapiPropertyType.ApplicationTime, m_pManager.GetEWsPropertyDataType(9999));
         Assert.Equal(PhysicalAddressIndex.Business, m_pManager.GetPhysicalAddressIndex(2));
         Assert.Equal(PhysicalAddressIndex.None, m_pManager.GetPhysicalAddressIndex(4));

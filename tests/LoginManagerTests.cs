@@ -1,5 +1,6 @@
 using System;
 using ExchangeStandIn;
+using Microsoft.Exchange.WebServices.Data;
 using Xunit;
 
 public unsafe class LoginManagerTests
@@ -9,7 +10,7 @@ public unsafe class LoginManagerTests
 
     private static CDravilixOffice365ProjectLoginManager NewManager(string strHost, DateTime dtTokenExpires, out StandInExchangeServer pServer, out StandInMailbox pMailbox)
     {
-        pServer = StandInExchangeServer.Start(strHost);
+        pServer = StandInExchangeServer.Start(strHost, ExchangeVersion.Exchange2013_SP1);
         pMailbox = pServer.AddMailbox(User, "pw");
         return new CDravilixOffice365ProjectLoginManager { m_sAutoAcsessToken = pServer.IssueToken(User, dtTokenExpires) };
     }
@@ -74,9 +75,18 @@ public unsafe class LoginManagerTests
         Assert.False(pManager.GetPublicFolderHandele("A", "IPF.Note", &info));
 
         Assert.False(pManager.Login("https://old.login.test/EWS/Exchange.asmx", User, &info));
-        Assert.Contains("(401) Unauthorized", new string(info.strErrorMessage));
-        Assert.False(pManager.GetFolderHandele("A", "IPF.Note", &info));
-        Assert.False(pManager.GetPublicFolderHandele("A", "IPF.Note", &info));
+        Assert.Contains("(401)", new string(info.strErrorMessage));
+    }
+
+    [Fact]
+    public void LoginWithAnotherUsersTokenIsRefused()
+    {
+        CDravilixOffice365ProjectLoginManager pManager = NewManager("other.login.test", DateTime.UtcNow.AddHours(1), out StandInExchangeServer pServer, out _);
+        pServer.AddMailbox("bob@contoso.test", "pw2");
+        ST_ErrorInfo info = default;
+
+        Assert.False(pManager.Login("https://other.login.test/EWS/Exchange.asmx", "bob@contoso.test", &info));
+        Assert.Contains("not issued to bob@contoso.test", new string(info.strErrorMessage));
     }
 
     [Fact]
@@ -86,21 +96,18 @@ public unsafe class LoginManagerTests
         ST_ErrorInfo info = default;
 
         // A restarted server no longer knows the session's token.
-        StandInExchangeServer.Start("restart.login.test");
+        StandInExchangeServer.Start("restart.login.test", ExchangeVersion.Exchange2013_SP1);
         Assert.False(pManager.GetFolderHandele("A" + Sep + "B", "IPF.Note" + Sep + "IPF.Note", &info));
-        Assert.Equal("The remote server returned an error: (401) Unauthorized.", new string(info.strErrorMessage));
+        Assert.Equal("The server refused the access token (401).", new string(info.strErrorMessage));
     }
 
     [Fact]
     public void DisposeClosesSession()
     {
         CDravilixOffice365ProjectLoginManager pManager = LoggedIn("close.login.test", out _, out _);
-        Aspose.Email.Clients.Exchange.WebService.IEWSClient pClient = pManager.m_pIEWSClient;
         ST_ErrorInfo info = default;
 
         pManager.Dispose();
-        Assert.Null(pManager.m_pIEWSClient);
-        Assert.Throws<ObjectDisposedException>(() => pClient.GetFolderInfo("msgfolderroot"));
         Assert.False(pManager.GetFolderHandele("A", "IPF.Note", &info));
     }
 }

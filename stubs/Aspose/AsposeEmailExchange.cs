@@ -54,8 +54,9 @@ namespace Aspose.Email.Clients.Exchange.WebService
 
     /// <summary>
     /// The EWS client of one mailbox. Every call is a request to the server at the mailbox URL's
-    /// host, which first checks the access token; the credential's user names the mailbox. A folder
-    /// is named by its URI or by the distinguished name "msgfolderroot" or "publicfoldersroot".
+    /// host, which first checks that the access token is the credential's user's; that user names
+    /// the mailbox. A folder is named by its URI or by the distinguished name "msgfolderroot" or
+    /// "publicfoldersroot".
     /// </summary>
     public sealed class EWSClient : IEWSClient
     {
@@ -77,8 +78,8 @@ namespace Aspose.Email.Clients.Exchange.WebService
             return pClient;
         }
 
-        // The stand-in server keeps no version of its own; it answers as the newest one named here.
-        public ExchangeVersion ServerVersion => ExchangeVersion.Exchange2016;
+        /// <summary>The version of the server at the mailbox URL's host, by name (Exchange2010_SP1 is Exchange2010SP1).</summary>
+        public ExchangeVersion ServerVersion => (ExchangeVersion)Enum.Parse(typeof(ExchangeVersion), StandInExchangeServer.Find(m_pMailboxUri).Version.ToString().Replace("_", ""));
 
         public ExchangeFolderInfo GetFolderInfo(string folder)
         {
@@ -111,11 +112,16 @@ namespace Aspose.Email.Clients.Exchange.WebService
                 throw new ObjectDisposedException(nameof(EWSClient));
             }
             pServer = StandInExchangeServer.Find(m_pMailboxUri);
-            if (pServer.CheckToken(m_pCredential.AccessToken) == null)
+            string strOwner = pServer.CheckToken(m_pCredential.AccessToken);
+            if (strOwner == null)
             {
-                throw new ExchangeException("The remote server returned an error: (401) Unauthorized.");
+                throw new ExchangeException("The server refused the access token (401).");
             }
-            return pServer.FindMailbox(m_pCredential.UserName) ?? throw new ExchangeException("The SMTP address has no mailbox associated with it.");
+            if (!string.Equals(strOwner, m_pCredential.UserName, StringComparison.OrdinalIgnoreCase))
+            {
+                throw new ExchangeException("The access token was not issued to " + m_pCredential.UserName + ".");
+            }
+            return pServer.FindMailbox(m_pCredential.UserName) ?? throw new ExchangeException("No mailbox has this address.");
         }
 
         private StandInFolder ResolveFolder(string strFolder, out StandInExchangeServer pServer)
@@ -124,7 +130,7 @@ namespace Aspose.Email.Clients.Exchange.WebService
             StandInFolder pFolder = string.Equals(strFolder, "publicfoldersroot", StringComparison.OrdinalIgnoreCase) ? pServer.PublicFoldersRoot
                 : string.Equals(strFolder, "msgfolderroot", StringComparison.OrdinalIgnoreCase) ? pMailbox.Root
                 : pServer.FindFolder(pMailbox.Root, strFolder) ?? pServer.FindFolder(pServer.PublicFoldersRoot, strFolder);
-            return pFolder ?? throw new ExchangeException("The specified folder could not be found in the store.");
+            return pFolder ?? throw new ExchangeException("No folder of the mailbox has this id.");
         }
     }
 }

@@ -37,23 +37,10 @@ namespace Aspose.Email.Mapi
         public int DataType => (int)(Tag & 0xFFFF);
         public byte[] Data { get; }
 
-        /// <summary>A multiple value as a list of its values; any other type as its raw data.</summary>
+        /// <summary>A string or binary multiple value as a list of its values.</summary>
         public object GetValue()
         {
             PropertyDataType iType = (PropertyDataType)DataType;
-            if (iType == PropertyDataType.MultipleInteger32)
-            {
-                List<object> arrInts = new List<object>();
-                for (int iOffset = 0; iOffset + 4 <= Data.Length; iOffset += 4)
-                {
-                    arrInts.Add(BitConverter.ToInt32(Data, iOffset));
-                }
-                return arrInts;
-            }
-            if (iType != PropertyDataType.MultipleString && iType != PropertyDataType.MultipleString8 && iType != PropertyDataType.MultipleBinary)
-            {
-                return Data;
-            }
             List<object> arrValues = new List<object>();
             for (int iOffset = 0; iOffset + 4 <= Data.Length;)
             {

@@ -38,11 +38,9 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         public ImpersonatedUserId(ConnectingIdType iIdType, String strId)
         {
-            IdType = iIdType;
             Id = strId;
         }
 
-        public ConnectingIdType IdType { get; }
         public String Id { get; }
     }
 
@@ -75,12 +73,9 @@ namespace Microsoft.Exchange.WebServices.Data
     /// <summary>Thrown when a property is read that the property set of the bind did not ask for.</summary>
     public sealed class ServiceObjectPropertyException : Exception
     {
-        public ServiceObjectPropertyException(PropertyDefinitionBase pProperty) : base("You must load or assign this property before you can read its value: " + pProperty)
+        public ServiceObjectPropertyException(PropertyDefinitionBase pProperty) : base("The bind did not load " + pProperty + ".")
         {
-            PropertyDefinition = pProperty;
         }
-
-        public PropertyDefinitionBase PropertyDefinition { get; }
     }
 
     public sealed class MimeContent
@@ -107,7 +102,7 @@ namespace Microsoft.Exchange.WebServices.Data
             StandInMailbox pMailbox = pService.OpenMailbox(out StandInExchangeServer pServer);
             if (pServer.FindFolder(pMailbox.Root, pFolderId.UniqueId) == null)
             {
-                throw new ServiceResponseException(new ServiceResponse(ServiceError.ErrorFolderNotFound, "The specified folder could not be found in the store."));
+                throw new ServiceResponseException(new ServiceResponse(ServiceError.ErrorFolderNotFound, "No folder of the mailbox has this id."));
             }
             return new Folder { Id = pFolderId };
         }
@@ -119,17 +114,15 @@ namespace Microsoft.Exchange.WebServices.Data
         private readonly Dictionary<PropertyDefinitionBase, Object> m_mapLoaded = new Dictionary<PropertyDefinitionBase, Object>();
 
         public ItemId Id { get; protected set; }
-        public String ItemClass => (String)GetLoaded(ItemSchema.ItemClass);
         public MimeContent MimeContent => new MimeContent((Byte[])GetLoaded(ItemSchema.MimeContent));
 
-        /// <summary>Copies the asked-for values of the server's item: first-class fields, else the stored property.</summary>
+        /// <summary>Loads the asked-for properties of the server's item; only its MIME content holds a value.</summary>
         protected void Load(StandInItem pItem, PropertySet pPropertySet)
         {
             Id = new ItemId(pItem.Id);
             foreach (PropertyDefinitionBase pProperty in pPropertySet)
             {
-                pItem.Properties.TryGetValue(pProperty, out Object pValue);
-                m_mapLoaded[pProperty] = pProperty == ItemSchema.ItemClass ? pItem.ItemClass : pProperty == ItemSchema.MimeContent ? pItem.MimeContent : pValue;
+                m_mapLoaded[pProperty] = pProperty == ItemSchema.MimeContent ? pItem.MimeContent : null;
             }
         }
 
@@ -151,7 +144,7 @@ namespace Microsoft.Exchange.WebServices.Data
             StandInItem pItem = pServer.FindItem(pMailbox.Root, pItemId.UniqueId);
             if (pItem == null)
             {
-                throw new ServiceResponseException(new ServiceResponse(ServiceError.ErrorItemNotFound, "The specified object was not found in the store."));
+                throw new ServiceResponseException(new ServiceResponse(ServiceError.ErrorItemNotFound, "No item of the mailbox has this id."));
             }
             EmailMessage pMessage = new EmailMessage();
             pMessage.Load(pItem, pPropertySet);
@@ -170,12 +163,11 @@ namespace Microsoft.Exchange.WebServices.Data
         public Uri Url { get; set; }
         public ExchangeCredentials Credentials { get; set; }
         public ImpersonatedUserId ImpersonatedUserId { get; set; }
-        public IDictionary<String, String> HttpHeaders { get; } = new Dictionary<String, String>();
         public Int32 Timeout { get; set; }
 
         /// <summary>
         /// Checks the credentials with the server at Url and opens the signed-in account's mailbox,
-        /// or the impersonated one. The X-AnchorMailbox header only routes, so it changes nothing here.
+        /// or the impersonated one. A mailbox set busy answers its busy error instead, once per request.
         /// </summary>
         internal StandInMailbox OpenMailbox(out StandInExchangeServer pServer)
         {
@@ -191,12 +183,16 @@ namespace Microsoft.Exchange.WebServices.Data
             }
             if (strAccount == null)
             {
-                throw new ServiceRequestException("The request failed. The remote server returned an error: (401) Unauthorized.");
+                throw new ServiceRequestException("The server refused the credentials (401).");
             }
             StandInMailbox pMailbox = pServer.FindMailbox(ImpersonatedUserId?.Id ?? strAccount);
             if (pMailbox == null)
             {
-                throw new ServiceResponseException(new ServiceResponse(ServiceError.ErrorNonExistentMailbox, "The SMTP address has no mailbox associated with it."));
+                throw new ServiceResponseException(new ServiceResponse(ServiceError.ErrorNonExistentMailbox, "No mailbox has this address."));
+            }
+            if (pServer.TakeBusyRequest(pMailbox))
+            {
+                throw new ServiceResponseException(new ServiceResponse(pMailbox.BusyError, "The mailbox can't be reached now."));
             }
             return pMailbox;
         }

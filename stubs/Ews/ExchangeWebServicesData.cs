@@ -17,24 +17,22 @@ namespace Microsoft.Exchange.WebServices.Data
         Short, ShortArray, SystemTime, SystemTimeArray, String, StringArray
     }
 
-    public enum DefaultExtendedPropertySet { Meeting, Appointment, Common, PublicStrings, Address, InternetHeaders, CalendarAssistant, UnifiedMessaging, Task, Sharing }
+    public enum DefaultExtendedPropertySet { Meeting, Appointment, Common, PublicStrings, Address, InternetHeaders, Task }
 
     public enum PhysicalAddressIndex { None, Business, Home, Other }
 
     public enum FileAsMapping
     {
-        None, LastCommaFirst, FirstSpaceLast, Company, LastCommaFirstCompany, CompanyLastFirst, LastFirst, LastFirstCompany,
-        CompanyLastCommaFirst, LastFirstSuffix, LastSpaceFirstCompany, CompanyLastSpaceFirst, LastSpaceFirst, DisplayName,
-        FirstName, LastFirstMiddleSuffix, LastName, Empty
+        None, LastCommaFirst, FirstSpaceLast, LastCommaFirstCompany, CompanyLastFirst, LastFirst, LastFirstCompany,
+        CompanyLastCommaFirst, LastFirstSuffix, LastSpaceFirstCompany, CompanyLastSpaceFirst, LastSpaceFirst,
+        LastFirstMiddleSuffix, Empty
     }
 
     public enum ServiceError
     {
-        NoError, ErrorAccessDenied, ErrorFolderNotFound, ErrorInvalidIdMalformed, ErrorItemNotFound, ErrorMailboxLogonFailed,
-        ErrorMailboxMoveInProgress, ErrorMailboxStoreUnavailable, ErrorNonExistentMailbox, ErrorServerBusy
+        ErrorFolderNotFound, ErrorItemNotFound, ErrorMailboxLogonFailed, ErrorMailboxMoveInProgress, ErrorMailboxStoreUnavailable,
+        ErrorNonExistentMailbox
     }
-
-    public enum BasePropertySet { IdOnly, FirstClassProperties }
 
     public abstract class PropertyDefinitionBase
     {
@@ -76,7 +74,7 @@ namespace Microsoft.Exchange.WebServices.Data
         public ExtendedPropertyDefinition(DefaultExtendedPropertySet iSet, String strName, MapiPropertyType iType)
         {
             PropertySet = iSet;
-            Name = strName ?? throw new ArgumentNullException(nameof(strName));
+            Name = strName;
             MapiType = iType;
         }
 
@@ -84,13 +82,6 @@ namespace Microsoft.Exchange.WebServices.Data
         {
             PropertySetId = gSetId;
             Id = iId;
-            MapiType = iType;
-        }
-
-        public ExtendedPropertyDefinition(Guid gSetId, String strName, MapiPropertyType iType)
-        {
-            PropertySetId = gSetId;
-            Name = strName ?? throw new ArgumentNullException(nameof(strName));
             MapiType = iType;
         }
 
@@ -106,45 +97,28 @@ namespace Microsoft.Exchange.WebServices.Data
         public override Int32 GetHashCode() => Key.GetHashCode();
     }
 
-    /// <summary>The properties to load: a base set (IdOnly unless given) plus the definitions added.</summary>
+    /// <summary>The properties to load: the item or folder id plus the definitions added.</summary>
     public sealed class PropertySet : IEnumerable<PropertyDefinitionBase>
     {
         private readonly List<PropertyDefinitionBase> m_arrProperties = new List<PropertyDefinitionBase>();
 
-        public PropertySet() : this(BasePropertySet.IdOnly)
+        public PropertySet(params PropertyDefinitionBase[] arrProperties)
         {
-        }
-
-        public PropertySet(params PropertyDefinitionBase[] arrProperties) : this(BasePropertySet.IdOnly, arrProperties)
-        {
-        }
-
-        public PropertySet(BasePropertySet iBase, params PropertyDefinitionBase[] arrProperties)
-        {
-            BasePropertySet = iBase;
             foreach (PropertyDefinitionBase pProperty in arrProperties)
             {
                 Add(pProperty);
             }
         }
 
-        public BasePropertySet BasePropertySet { get; set; }
-        public Int32 Count => m_arrProperties.Count;
-
         /// <summary>Adds a definition once; adding it again changes nothing.</summary>
         public void Add(PropertyDefinitionBase pProperty)
         {
-            if (pProperty == null)
-            {
-                throw new ArgumentNullException(nameof(pProperty));
-            }
             if (!m_arrProperties.Contains(pProperty))
             {
                 m_arrProperties.Add(pProperty);
             }
         }
 
-        public Boolean Contains(PropertyDefinitionBase pProperty) => m_arrProperties.Contains(pProperty);
         public IEnumerator<PropertyDefinitionBase> GetEnumerator() => m_arrProperties.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -219,8 +193,6 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public sealed class HighlightTerm
     {
-        public String Scope { get; set; }
-        public String Value { get; set; }
     }
 
     public sealed class FindItemsResults<TItem> where TItem : Item
@@ -249,15 +221,8 @@ namespace Microsoft.Exchange.WebServices.Data
         public Collection<PropertyDefinitionBase> ErrorProperties { get; } = new Collection<PropertyDefinitionBase>();
     }
 
-    public class ServiceRemoteException : Exception
-    {
-        public ServiceRemoteException(String strMessage) : base(strMessage)
-        {
-        }
-    }
-
     /// <summary>Thrown when the server answers a request with an error response.</summary>
-    public class ServiceResponseException : ServiceRemoteException
+    public class ServiceResponseException : Exception
     {
         public ServiceResponseException(ServiceResponse pResponse) : base(pResponse.ErrorMessage)
         {

@@ -1,7 +1,7 @@
-// Stand-in for an Exchange server: an in-memory store of accounts (password or access token),
-// mailboxes with their folder trees and items (property values and MIME bytes), and the public
-// folders. The EWS client stand-in (stubs/Ews) and the Aspose EWS client stand-in (stubs/Aspose)
-// talk to it in-process; a test or the example fills it.
+// Stand-in for an Exchange server of one version: an in-memory store of accounts (password or
+// access token), mailboxes with their folder trees and items (MIME bytes), and the public folders.
+// The EWS client stand-in (stubs/Ews) and the Aspose EWS client stand-in (stubs/Aspose) talk to it
+// in-process; a test or the example fills it.
 using System;
 using System.Collections.Generic;
 using Microsoft.Exchange.WebServices.Data;
@@ -13,8 +13,6 @@ namespace ExchangeStandIn
         public String Id;
         public String DisplayName;
         public String FolderClass;
-        public String WellKnownName;
-        public StandInFolder Parent;
         public readonly List<StandInFolder> Folders = new List<StandInFolder>();
         public readonly List<StandInItem> Items = new List<StandInItem>();
     }
@@ -22,26 +20,22 @@ namespace ExchangeStandIn
     public sealed class StandInItem
     {
         public String Id;
-        public String ItemClass;
-        public String Subject;
-        public DateTime DateTimeCreated;
         public Byte[] MimeContent;
-        public StandInFolder Parent;
-        /// <summary>Extended property values by definition; first-class values by schema name.</summary>
-        public readonly Dictionary<PropertyDefinitionBase, Object> Properties = new Dictionary<PropertyDefinitionBase, Object>();
     }
 
     public sealed class StandInMailbox
     {
-        public String Address;
         public StandInFolder Root;
+        /// <summary>The error (such as ErrorMailboxMoveInProgress) that the next BusyCount EWS requests get.</summary>
+        public ServiceError BusyError;
+        public Int32 BusyCount;
     }
 
     /// <summary>
     /// One server, found by its host name. All members lock the server, so clients on several
     /// threads may share it.
     /// </summary>
-    public sealed partial class StandInExchangeServer
+    public sealed class StandInExchangeServer
     {
         private static readonly Dictionary<String, StandInExchangeServer> s_mapServers = new Dictionary<String, StandInExchangeServer>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<String, String> m_mapPasswords = new Dictionary<String, String>(StringComparer.OrdinalIgnoreCase);
@@ -49,21 +43,23 @@ namespace ExchangeStandIn
         private readonly Dictionary<String, StandInMailbox> m_mapMailboxes = new Dictionary<String, StandInMailbox>(StringComparer.OrdinalIgnoreCase);
         private Int32 m_iNextId;
 
-        private StandInExchangeServer(String strHost)
+        private StandInExchangeServer(String strHost, ExchangeVersion iVersion)
         {
             Host = strHost;
+            Version = iVersion;
             PublicFoldersRoot = NewFolder(null, "Public Folders", "IPF.Note");
         }
 
         public String Host { get; }
+        public ExchangeVersion Version { get; }
         public StandInFolder PublicFoldersRoot { get; }
 
-        /// <summary>Starts an empty server for the host, replacing one already there.</summary>
-        public static StandInExchangeServer Start(String strHost)
+        /// <summary>Starts an empty server of that version for the host, replacing one already there.</summary>
+        public static StandInExchangeServer Start(String strHost, ExchangeVersion iVersion)
         {
             lock (s_mapServers)
             {
-                return s_mapServers[strHost] = new StandInExchangeServer(strHost);
+                return s_mapServers[strHost] = new StandInExchangeServer(strHost, iVersion);
             }
         }
 
@@ -77,7 +73,7 @@ namespace ExchangeStandIn
                     return pServer;
                 }
             }
-            throw new ServiceRequestException("The request failed. Unable to connect to the remote server " + pUrl);
+            throw new ServiceRequestException("No server answers at " + pUrl);
         }
 
         /// <summary>Adds an account with a mailbox whose root holds the usual top folders.</summary>
@@ -85,11 +81,10 @@ namespace ExchangeStandIn
         {
             lock (this)
             {
-                StandInMailbox pMailbox = new StandInMailbox { Address = strAddress, Root = NewFolder(null, "Top of Information Store", "IPF.Note") };
-                pMailbox.Root.WellKnownName = "MsgFolderRoot";
+                StandInMailbox pMailbox = new StandInMailbox { Root = NewFolder(null, "Mailbox root", "IPF.Note") };
                 foreach (String strName in new[] { "Inbox", "Drafts", "SentItems", "DeletedItems" })
                 {
-                    NewFolder(pMailbox.Root, strName, "IPF.Note").WellKnownName = strName;
+                    NewFolder(pMailbox.Root, strName, "IPF.Note");
                 }
                 m_mapPasswords[strAddress] = strPassword;
                 m_mapMailboxes[strAddress] = pMailbox;
@@ -145,13 +140,22 @@ namespace ExchangeStandIn
             }
         }
 
-        public StandInItem AddItem(StandInFolder pFolder, String strItemClass, String strSubject, Byte[] arrMimeContent)
+        public StandInItem AddItem(StandInFolder pFolder, Byte[] arrMimeContent)
         {
             lock (this)
             {
-                StandInItem pItem = new StandInItem { Id = NextId("AAMkI"), ItemClass = strItemClass, Subject = strSubject, MimeContent = arrMimeContent, Parent = pFolder, DateTimeCreated = DateTime.UtcNow };
+                StandInItem pItem = new StandInItem { Id = NextId("AAMkI"), MimeContent = arrMimeContent };
                 pFolder.Items.Add(pItem);
                 return pItem;
+            }
+        }
+
+        /// <summary>Whether the mailbox is busy for this request; each busy answer counts one off.</summary>
+        public Boolean TakeBusyRequest(StandInMailbox pMailbox)
+        {
+            lock (this)
+            {
+                return pMailbox.BusyCount > 0 && pMailbox.BusyCount-- > 0;
             }
         }
 
@@ -192,7 +196,7 @@ namespace ExchangeStandIn
 
         private StandInFolder NewFolder(StandInFolder pParent, String strDisplayName, String strFolderClass)
         {
-            StandInFolder pFolder = new StandInFolder { Id = NextId("AAMkF"), DisplayName = strDisplayName, FolderClass = strFolderClass, Parent = pParent };
+            StandInFolder pFolder = new StandInFolder { Id = NextId("AAMkF"), DisplayName = strDisplayName, FolderClass = strFolderClass };
             pParent?.Folders.Add(pFolder);
             return pFolder;
         }

@@ -68,7 +68,7 @@ namespace SignInStandIn
                 }
                 if (strAccount == null)
                 {
-                    return Answer(HttpStatusCode.BadRequest, "{\"error\":\"invalid_grant\",\"error_description\":\"AADSTS50126: Error validating credentials.\"}");
+                    return Answer(HttpStatusCode.BadRequest, "{\"error\":\"invalid_grant\",\"error_description\":\"The user name, password or refresh token is wrong.\"}");
                 }
                 String strRefreshToken = Guid.NewGuid().ToString("N");
                 m_mapRefreshTokens[strRefreshToken] = strAccount;

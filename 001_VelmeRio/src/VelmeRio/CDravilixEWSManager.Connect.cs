@@ -17,7 +17,8 @@ namespace VelmeRio
         /// InitializeNewExchangeService. iInitalizeType is 0 (impersonate), 1 (on-premise), 2 (access
         /// token of the account sAccountId through m_pPublicClientApp) or 3 (Amazon). The login and
         /// password go on the service as web credentials, which every later rebuild takes over; the
-        /// access-token connect replaces them with OAuth credentials.
+        /// access-token connect replaces them with OAuth credentials and is the only online session,
+        /// whose token expiry is checked.
         /// </summary>
         public Boolean InitializeMailbox(Int32 iInitalizeType, String strServerName, String sLoginUserName, String strPassword,
             String sImpersonateUserName, Int32 iExchangeVersion, String sAccountId, ref char[] strError)
@@ -28,6 +29,7 @@ namespace VelmeRio
             m_sImpersonateUserName = sImpersonateUserName;
             m_iExchangeVersion = iExchangeVersion;
             m_sAccountId = sAccountId;
+            m_bIsConnectionOnline = iInitalizeType == 2;
             m_pExchaneService = new ExchangeService(GetServerVersion());
             m_pExchaneService.Credentials = new WebCredentials(m_sLoginUserName, strPassword);
             return InitializeNewExchangeService(ref strError);
@@ -55,22 +57,16 @@ namespace VelmeRio
 
         /// <summary>
         /// Builds a new service on m_strServerName with the credentials of the service it replaces
-        /// (or a fresh access token), binds the mailbox root and sets up the property sets. The
-        /// connection counts as online only when the root was bound.
+        /// (or a fresh access token), binds the mailbox root and sets up the property sets. A server
+        /// name that makes no URL fails like an unreachable server.
         /// </summary>
         private Boolean InitializeNewMailbox(Boolean bIsImpersonate, Boolean bIsAccessToken, ref char[] strError)
         {
-            m_bIsConnectionOnline = false;
             ExchangeService pExchangeService = new ExchangeService(GetServerVersion());
-            pExchangeService.Url = new Uri("https://" + m_strServerName + "/EWS/Exchange.asmx");
             pExchangeService.Credentials = m_pExchaneService?.Credentials;
             if (m_iServerTimeOut > 0)
             {
                 pExchangeService.Timeout = m_iServerTimeOut;
-            }
-            if (!String.IsNullOrEmpty(m_sMailboxHeaderUserName))
-            {
-                pExchangeService.HttpHeaders["X-AnchorMailbox"] = m_sMailboxHeaderUserName;
             }
             if (bIsImpersonate)
             {
@@ -83,6 +79,7 @@ namespace VelmeRio
             }
             try
             {
+                pExchangeService.Url = new Uri("https://" + m_strServerName + "/EWS/Exchange.asmx");
                 m_pRootExchangeFolderInfo = Folder.Bind(pExchangeService, WellKnownFolderName.MsgFolderRoot, new PropertySet());
             }
             catch (Exception pException)
@@ -91,7 +88,6 @@ namespace VelmeRio
                 return false;
             }
             InitializeFolderPropertySet(pExchangeService.RequestedServerVersion >= ExchangeVersion.Exchange2013);
-            m_bIsConnectionOnline = true;
             return true;
         }
 
