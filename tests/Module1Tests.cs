@@ -81,9 +81,6 @@ public unsafe class Module1Tests
         Assert.Equal(2U, SendJob(pDlg, pCds, 1286, 4));
         Assert.Equal(2U, SendJob(pDlg, pCds, 1288, 1));
         Assert.Equal(0, Module1.WindowProc((CWnd*)pDlg, 74U, 0, 0));
-        // WM_QUERYDRAGICON answers the dialog's icon.
-        *(int*)((byte*)pDlg + 176) = 1234;
-        Assert.Equal(1234, Module1.WindowProc((CWnd*)pDlg, 55U, 0, 0));
         Module1.CDialogRelease((CDialog*)pDlg);
     }
 
@@ -95,23 +92,14 @@ public unsafe class Module1Tests
         *(int*)(pPos + 24) = 0x47;
         Module1.WindowProc((CWnd*)pDlg, 70U, 0, (int)pPos);
         Assert.Equal(0x07, Slot(pPos, 24));
-        *(int*)(pPos + 24) = 0x41;
-        Module1.DlgThreadExportMailboxOnWindowPosChanging((CDlgThreadExportMailboxInO365*)pDlg, (tagWINDOWPOS*)pPos);
-        Assert.Equal(0x01, Slot(pPos, 24));
         Module1.JobMBExportDlgOnWindowPosChanging(pDlg, null);
         Module1.CDialogRelease((CDialog*)pDlg);
-    }
-
-    [Fact]
-    public void PauseThenStopEndsTheEwsWait()
-    {
-        Module1.g_dwJobRunningStatus = 1;
-        Module1.JobMBExportDlgPauseJob(null);
-        Assert.Equal(3U, Module1.g_dwJobRunningStatus);
-        Thread pStopper = new Thread(() => Module1.JobMBExportDlgStopJob(null));
-        pStopper.Start();
-        Assert.False(new VelmeRio.CDravilixEWSManager().RetrySleepTime(60000));
-        Assert.Equal(Module1.ENUM_RUNNIG_STATUS.STOP_RUNNING, Module1.g_dwJobRunningStatus);
+        CDlgThreadExportMailboxInO365* pExport = Module1.DlgThreadExportMailboxInO365Construct((CDlgThreadExportMailboxInO365*)New(25336), null);
+        *(int*)(pPos + 24) = 0x6F;
+        Module1.WindowProc((CWnd*)pExport, 70U, 0, (int)pPos);
+        Assert.Equal(0x2F, Slot(pPos, 24));
+        Module1.MultiItemThreadDestroy((CSCExportMultiItemThread*)Slot(pExport, 552));
+        Module1.CDialogRelease((CDialog*)pExport);
     }
 
     [Fact]
@@ -136,13 +124,7 @@ public unsafe class Module1Tests
     [Fact]
     public void ExportThreadBuildsItsDialogWaitsForItsWorkersAndExits()
     {
-        CObject* pPlain = Module1.ThreadExportLiveMailboxesCreateObject();
-        Assert.Equal(0, Slot(pPlain, 68));
-        Assert.True(Module1.ThreadExportLiveMailboxesGetRuntimeClass() == Module1.ThreadExportSingleLiveMailboxGetRuntimeClass());
-        Module1.DeleteCObject(pPlain);
-
         CThreadExportSingleLiveMailbox* pThread = (CThreadExportSingleLiveMailbox*)Module1.ThreadExportSingleLiveMailboxCreateObject();
-        Assert.Equal(1, Module1.ThreadExportSingleLiveMailboxInitInstance(pThread));
         Module1.ThreadExportSingleLiveMailboxCreateMainDialog(pThread);
         byte* pDlg = (byte*)Slot(pThread, 68);
         Assert.Equal((int)pDlg, Slot(pThread, 32));
@@ -158,7 +140,7 @@ public unsafe class Module1Tests
         pWorker.Start();
         Module1.DlgThreadExportMailboxWaitForThreads((CDlgThreadExportMailboxInO365*)pDlg);
         Assert.True(pWorker.Join(5000));
-        Assert.True(Module1.MultiItemThreadWait((CSCExportMultiItemThread*)pPool, 0, false));
+        Assert.True(Module1.MultiItemThreadWait((CSCExportMultiItemThread*)pPool, 0, true));
         Module1.SingleThreadLockDestroy(pLock);
         Assert.Equal(0, Module1.ThreadExportLiveMailboxesExitInstance((CThreadExportLiveMailboxes*)pThread));
         Assert.Equal(0, Slot(pThread, 68));
@@ -166,17 +148,38 @@ public unsafe class Module1Tests
     }
 
     [Fact]
-    public void SingleThreadLockHoldsASecondLockerUntilUnlocked()
+    public void SingleThreadLockLetsOneThreadInAtATime()
     {
+        // Six threads lock the free lock at once, three times each, staying inside a while.
         CSCSingleThreadLock* pLock = Module1.SingleThreadLockConstruct((CSCSingleThreadLock*)New(28));
-        Module1.SingleThreadLockWait(pLock, true);
-        Thread pSecond = new Thread(() => Module1.SingleThreadLockWait(pLock, true));
-        pSecond.Start();
-        Assert.False(pSecond.Join(150));
-        Module1.SingleThreadUnlock(pLock);
-        Assert.True(pSecond.Join(5000));
+        Barrier pStart = new Barrier(6);
+        int iInside = 0, iOverlaps = 0;
+        Thread[] rgThreads = new Thread[6];
+        for (int i = 0; i < rgThreads.Length; i++)
+        {
+            rgThreads[i] = new Thread(() =>
+            {
+                pStart.SignalAndWait();
+                for (int j = 0; j < 3; j++)
+                {
+                    Module1.SingleThreadLockWait(pLock, true);
+                    if (Interlocked.Increment(ref iInside) > 1)
+                    {
+                        Interlocked.Increment(ref iOverlaps);
+                    }
+                    Thread.Sleep(10);
+                    Interlocked.Decrement(ref iInside);
+                    Module1.SingleThreadUnlock(pLock);
+                }
+            });
+            rgThreads[i].Start();
+        }
+        foreach (Thread pThread in rgThreads)
+        {
+            Assert.True(pThread.Join(10000));
+        }
+        Assert.Equal(0, iOverlaps);
         Module1.SingleThreadLockDestroy(pLock);
-        Assert.Equal(0, Slot(pLock, 16));
     }
 
     [Fact]

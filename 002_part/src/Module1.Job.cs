@@ -18,6 +18,7 @@ internal partial class Module1
 	internal unsafe static CSCSingleThreadLock* g_pEvetnUpdateJobInstance;
 	private unsafe static AFX_MSGMAP* s_pJobMBExportDlgMessageMap;
 	private unsafe static AFX_MSGMAP* s_pJobMBExportAppMessageMap;
+	private unsafe static AFX_MSGMAP* s_pDlgThreadExportMailboxMessageMap;
 
 	internal unsafe static int Main(string[] args)
 	{
@@ -96,7 +97,7 @@ internal partial class Module1
 		Module1.PumpMessages((CWnd*)pDlg, false);
 	}
 
-	// A worker slot owns a manual-reset event (CEvent* at +144), signalled while the slot is idle.
+	// A worker slot owns an auto-reset event (CEvent* at +144), signalled while the slot is idle.
 	internal unsafe static ST_MULTI_PROCESS* MultiProcessConstruct(ST_MULTI_PROCESS* pThis)
 	{
 		*(int*)pThis = 0;
@@ -197,11 +198,23 @@ internal partial class Module1
 		return (CThreadExportSingleLiveMailbox*)Module1.ThreadExportLiveMailboxesConstruct((CThreadExportLiveMailboxes*)pThis);
 	}
 
-	// The dialog has no message map of its own, so its messages get default handling. It has no
-	// single-thread lock (+448) and owns a pool of 40 workers (+552).
+	internal unsafe static AFX_MSGMAP* DlgThreadExportMailboxGetMessageMap(CDlgThreadExportMailboxInO365* self)
+	{
+		if (Module1.s_pDlgThreadExportMailboxMessageMap == null)
+		{
+			// WM_WINDOWPOSCHANGING.
+			Module1.s_pDlgThreadExportMailboxMessageMap = Module1.MessageMapCreate(new uint[] { 70U }, new void*[]
+			{
+				(void*)(delegate*<CDlgThreadExportMailboxInO365*, tagWINDOWPOS*, void>)(&Module1.DlgThreadExportMailboxOnWindowPosChanging)
+			});
+		}
+		return Module1.s_pDlgThreadExportMailboxMessageMap;
+	}
+
+	// The dialog has no single-thread lock (+448) and owns a pool of 40 workers (+552).
 	internal unsafe static CDlgThreadExportMailboxInO365* DlgThreadExportMailboxInO365Construct(CDlgThreadExportMailboxInO365* pThis, CWnd* pParent)
 	{
-		Module1.CWndConstruct((CWnd*)pThis, null);
+		Module1.CWndConstruct((CWnd*)pThis, (void*)(delegate*<CDlgThreadExportMailboxInO365*, AFX_MSGMAP*>)(&Module1.DlgThreadExportMailboxGetMessageMap));
 		*(int*)((byte*)pThis + 448) = 0;
 		*(int*)((byte*)pThis + 552) = (int)Module1.MultiItemThreadConstruct((CSCExportMultiItemThread*)Module1.@new(332U), 40);
 		return pThis;

@@ -21,7 +21,7 @@ internal struct ST_O365_PROJECT_DETAILS { }         // 120 bytes
 
 internal struct CMIPL
 {
-    internal struct CNode { }
+	internal struct CNode { }
 }
 
 // Managed-object roots: one 4-byte GC handle slot each.

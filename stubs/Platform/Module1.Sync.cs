@@ -79,10 +79,10 @@ internal partial class Module1
 		return Module1.HandleAdd(pFile);
 	}
 
-	// CEvent: a manual-reset event, its handle at +4 (8 bytes).
+	// CEvent: an auto-reset event, as MFC's default, its handle at +4 (8 bytes).
 	internal unsafe static CEvent* CEventConstruct(CEvent* pThis, int bSignalled)
 	{
-		*(int*)((byte*)pThis + 4) = Module1.HandleAdd(new ManualResetEvent(bSignalled != 0));
+		*(int*)((byte*)pThis + 4) = Module1.HandleAdd(new AutoResetEvent(bSignalled != 0));
 		return pThis;
 	}
 
@@ -108,8 +108,8 @@ internal partial class Module1
 	}
 
 	// As WaitForMultipleObjects: the index of the signalled object (0 when all are, with
-	// bWaitForAll), or 258 (WAIT_TIMEOUT); INFINITE (uint.MaxValue) becomes -1. Events are manual-reset,
-	// so a wait leaves them signalled.
+	// bWaitForAll), or 258 (WAIT_TIMEOUT); INFINITE (uint.MaxValue) becomes -1. Events are auto-reset,
+	// so a wait takes the signal of what it returns for (of all of them, with bWaitForAll).
 	internal unsafe static uint MultiLockLock(CMultiLock* pThis, uint dwTimeOut, int bWaitForAll, uint dwWakeMask)
 	{
 		int* ptr = (int*)(*(int*)pThis);

@@ -84,14 +84,12 @@ internal partial class Module1
 		return t_iExitCode;
 	}
 
-	// CWinThread's runtime class record: +0 its object size (its part ends at +68, where the
-	// export threads' own fields start).
+	// CWinThread's runtime class record: nothing reads its fields.
 	internal unsafe static CRuntimeClass* GetCWinThreadRuntimeClass()
 	{
 		if (s_pCWinThreadClass == null)
 		{
 			s_pCWinThreadClass = (CRuntimeClass*)Module1.@new(4U);
-			*(int*)s_pCWinThreadClass = 68;
 		}
 		return s_pCWinThreadClass;
 	}
