@@ -155,7 +155,12 @@ namespace ExchangeStandIn
         {
             lock (this)
             {
-                return pMailbox.BusyCount > 0 && pMailbox.BusyCount-- > 0;
+                if (pMailbox.BusyCount <= 0)
+                {
+                    return false;
+                }
+                pMailbox.BusyCount--;
+                return true;
             }
         }
 
