@@ -129,6 +129,13 @@ public class EwsManagerTests
         Assert.False(pManager.InitializeNewExchangeService(ref strError));
         strToken = pManager.GetAccessToken(ref lExpire);
 
+        // A rebuild whose token step fails keeps the server URL and reopens the folder with the held token.
+        Assert.True(pManager.UpdateLastFolder(m_pMailbox.Root.Folders[0].Id, ref strError));
+        pManager.m_pPublicClientApp = PublicClientApplicationBuilder.Create("job-client").WithAuthority("https://login.microsoftonline.com/common")
+            .WithInstanceDiscovery(false).WithHttpClientFactory(new StandInSignInService(m_pServer)).Build();
+        Assert.True(pManager.InitializeNewExchangeService(ref strError));
+        pManager.m_pPublicClientApp = pApp;
+
         // Expiring within 5 minutes: refreshed, now for an hour.
         pSignIn.TokenLifetime = TimeSpan.FromHours(1);
         Assert.True(pManager.CheckAndInitializeExpireAccessToken(ref strError));
@@ -140,7 +147,7 @@ public class EwsManagerTests
         // Far from expiry: kept.
         Assert.True(pManager.CheckAndInitializeExpireAccessToken(ref strError));
         Assert.Equal(strRefreshed, pManager.GetAccessToken(ref lExpire));
-        Assert.NotNull(pManager.GetEmailMessage(m_pItem.Id, ref strError));
+        Assert.Equal(m_pItem.MimeContent, pManager.GetEmailMessage(m_pItem.Id, ref strError).MimeContent.Content);
     }
 
     [Fact]

@@ -73,13 +73,13 @@ namespace VelmeRio
                 pExchangeService.ImpersonatedUserId = new ImpersonatedUserId(ConnectingIdType.SmtpAddress, m_sImpersonateUserName);
             }
             m_pExchaneService = pExchangeService;
-            if (bIsAccessToken && !InitializeExchangeCredentials(ref strError))
-            {
-                return false;
-            }
             try
             {
                 pExchangeService.Url = new Uri("https://" + m_strServerName + "/EWS/Exchange.asmx");
+                if (bIsAccessToken && !InitializeExchangeCredentials(ref strError))
+                {
+                    return false;
+                }
                 m_pRootExchangeFolderInfo = Folder.Bind(pExchangeService, WellKnownFolderName.MsgFolderRoot, new PropertySet());
             }
             catch (Exception pException)
