@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using ExchangeStandIn;
 using Microsoft.Exchange.WebServices.Data;
 using Xunit;
@@ -28,6 +29,15 @@ public unsafe class LoginManagerTests
         return Assert.Single(pParent.Folders, p => p.DisplayName == strName);
     }
 
+    /// <summary>Runs a folder job on a thread of its own: true when it ends within 10 s and succeeds.</summary>
+    private static Boolean EndsTrue(Func<Boolean> pJob)
+    {
+        Boolean bResult = false;
+        Thread pThread = new Thread(() => bResult = pJob()) { IsBackground = true };
+        pThread.Start();
+        return pThread.Join(10000) && bResult;
+    }
+
     [Fact]
     public void FolderPathIsCreatedOnceUnderMailboxRoot()
     {
@@ -49,6 +59,10 @@ public unsafe class LoginManagerTests
         Assert.Equal(5, pMailbox.Root.Folders.Count);
         Assert.Single(pExport.Folders);
         Assert.Single(p2024.Folders);
+
+        // A nested path with a single class: every level takes that class.
+        Assert.True(EndsTrue(() => pManager.GetFolderHandele("Archive" + Sep + "Old", "IPF.Note", null)));
+        Assert.Equal("IPF.Note", Child(Child(pMailbox.Root, "Archive"), "Old").FolderClass);
     }
 
     [Fact]
@@ -64,6 +78,9 @@ public unsafe class LoginManagerTests
         Assert.Equal(new[] { "IPF.Note", "IPF.Appointment", "IPF.Task" }, new[] { pShared.FolderClass, pTeam.FolderClass, pWeek.FolderClass });
         Assert.Equal(pWeek.Id, pManager.m_CurrentExchangeFolderInfo.Uri);
         Assert.Equal(4, pMailbox.Root.Folders.Count);
+
+        Assert.True(EndsTrue(() => pManager.GetPublicFolderHandele("Board" + Sep + "Minutes", "IPM.Task", null)));
+        Assert.Equal("IPF.Task", Child(Child(pServer.PublicFoldersRoot, "Board"), "Minutes").FolderClass);
     }
 
     [Fact]

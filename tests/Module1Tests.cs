@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -269,26 +270,28 @@ public unsafe class Module1Tests
     }
 
     [Fact]
-    public void CMIPLRemoveAllFreesItsLibraryOnceAndEmptiesTheList()
+    public void CMIPLRemoveAllFreesItsNodeBlocksOnceAndEmptiesTheList()
     {
         byte* pList = New(24);
-        int* pNode = (int*)New(12);
-        *pNode = (int)New(12);
+        // Two node blocks, chained through their first word; the list's nodes lie in them.
+        int* pBlock = (int*)New(40);
+        int* pBlock2 = (int*)New(40);
+        *pBlock = (int)pBlock2;
+        int* pNode = pBlock + 1;
+        *pNode = (int)(pBlock2 + 1);
         *(int*)(pList + 4) = (int)pNode;
         *(int*)(pList + 8) = *pNode;
         *(int*)(pList + 12) = 2;
-        // Two references to the library: after removing twice, one is left.
-        int hLib = Module1.AfxLoadLibrary("mipl");
-        Module1.AfxLoadLibrary("mipl");
-        *(int*)(pList + 20) = hLib;
+        *(int*)(pList + 20) = (int)pBlock;
         Module1.CMIPLRemoveAll((CMIPL*)pList);
         Module1.CMIPLRemoveAll((CMIPL*)pList);
         for (int i = 4; i <= 20; i += 4)
         {
             Assert.Equal(0, Slot(pList, i));
         }
-        Assert.Equal(1, Module1.AfxFreeLibrary(hLib));
-        Assert.Equal(0, Module1.AfxFreeLibrary(hLib));
+        // Both blocks were given back, so neither is known to delete any more.
+        Assert.Throws<KeyNotFoundException>(() => Module1.delete(pBlock, 0U));
+        Assert.Throws<KeyNotFoundException>(() => Module1.delete(pBlock2, 0U));
     }
 
     [Fact]

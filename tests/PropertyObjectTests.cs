@@ -21,6 +21,8 @@ public class PropertyObjectTests
         Assert.Contains(FolderSchema.WellKnownFolderName, pObject.GetFolderNodePropertySet());
         Assert.Contains(FolderSchema.WellKnownFolderName, pObject.GetFolderView(50).PropertySet);
         Assert.Null(pObject.GetFolderNormalView(10).PropertySet);
+        // The summary asks for the message id with its own type, a single string.
+        Assert.Contains(new CExtendedKnownProperties().PidTagInternetMessageId, pObject.GetItemView(100).PropertySet);
         Assert.Equal(pObject.GetItemView(100).PropertySet, pObject.GetItemInfoPropertySet());
     }
 

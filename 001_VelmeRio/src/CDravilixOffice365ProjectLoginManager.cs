@@ -103,11 +103,14 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
         {
             do
             {
-                if (nFolderSepratorPos != -1 && nContainerSepratorPos != -1)
+                // A level past the last container separator keeps the class of the level before.
+                if (nFolderSepratorPos != -1)
                 {
                     strTempFolderPath = strFolderName.Substring(0, nFolderSepratorPos);
                     strFolderName = strFolderName.Substring(nFolderSepratorPos + Len);
-
+                }
+                if (nContainerSepratorPos != -1)
+                {
                     strTempContainer = strContainerClass.Substring(0, nContainerSepratorPos);
                     strContainerClass = strContainerClass.Substring(nContainerSepratorPos + Len);
 
@@ -165,10 +168,13 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
         {
             do
             {
-                if (nFolderSepratorPos != -1 && nContainerSepratorPos != -1)
+                if (nFolderSepratorPos != -1)
                 {
                     strTempFolderPath = strFolderName.Substring(0, nFolderSepratorPos);
                     strFolderName = strFolderName.Substring(nFolderSepratorPos + Len);
+                }
+                if (nContainerSepratorPos != -1)
+                {
                     strTempContainer = strContainerClass.Substring(0, nContainerSepratorPos);
                     strContainerClass = strContainerClass.Substring(nContainerSepratorPos + Len);
 

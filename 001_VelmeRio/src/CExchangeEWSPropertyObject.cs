@@ -79,7 +79,7 @@ class CExchangeEWSPropertyObject
         PropSet.Add(ItemSchema.Size);
         // Extended properties are requested by tag and type; the type given here must match the
         // stored value's type, or the value is not returned in the expected form.
-        PropSet.Add(new ExtendedPropertyDefinition(0x1035, MapiPropertyType.StringArray));
+        PropSet.Add(new ExtendedPropertyDefinition(0x1035, MapiPropertyType.String));
 
         return PropSet;
     }
@@ -714,7 +714,7 @@ class CExchangeEWSPropertyObject
         // This is the same extended property as in GetItemInfoPropertySet, and the two lists hold
         // the same properties. If the summary fields read from a listing change, change both so
         // listed items and items bound one at a time expose the same fields.
-        ItemPropList.Add(new ExtendedPropertyDefinition(0x1035, MapiPropertyType.StringArray));
+        ItemPropList.Add(new ExtendedPropertyDefinition(0x1035, MapiPropertyType.String));
         // Example: with a page size of 100, the first call covers items 0 to 99, and the caller
         // sets Offset to 100 for the next page.
         ReturnItemView = new ItemView(iPageSize, 0);

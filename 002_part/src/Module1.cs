@@ -347,9 +347,15 @@ internal partial class Module1
 		*(int*)((byte*)pMIPL + 16) = 0;
 		*(int*)((byte*)pMIPL + 8) = 0;
 		*(int*)((byte*)pMIPL + 4) = 0;
-		// The library handle at offset 20 is freed, and the slot is zeroed afterwards so a second
-		// call does not free it again.
-		AfxFreeLibrary(*(int*)((byte*)pMIPL + 20));
+		// The node blocks at offset 20 are a chain linked through each block's first word. They are
+		// freed, and the slot is zeroed afterwards so a second call does not free them again.
+		int* ptr2 = (int*)(*(int*)((byte*)pMIPL + 20));
+		while (ptr2 != null)
+		{
+			int* ptr3 = (int*)(*ptr2);
+			Module1.delete(ptr2, 0U);
+			ptr2 = ptr3;
+		}
 		*(int*)((byte*)pMIPL + 20) = 0;
 	}
 

@@ -54,6 +54,10 @@ internal class CDravilixOneDriveManager : IDisposable
     #region IDisposable Support
     protected virtual void Dispose(bool disposing)
     {
+        if (disposing)
+        {
+            m_pHttpClient.Dispose();
+        }
     }
 
     // 이 코드는 삭제 가능한 패턴을 올바르게 구현하기 위해 추가되었습니다.

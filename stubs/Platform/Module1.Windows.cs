@@ -1,9 +1,8 @@
 // Stand-in for the Windows platform that the job program was written for: MFC, ATL, Win32 and
-// the C++ runtime, as the calls Module1 makes to them. This file: the records, Sleep, libraries
-// and the base-class calls; see the other files here for memory, kernel objects, archives and
+// the C++ runtime, as the calls Module1 makes to them. This file: the records, Sleep and the
+// base-class calls; see the other files here for memory, kernel objects, archives and
 // messages. No windows are drawn.
 using System;
-using System.Collections.Generic;
 
 internal struct CObject { }
 internal struct CRuntimeClass { }
@@ -29,44 +28,10 @@ internal static class ATL
 
 internal partial class Module1
 {
-	// Libraries by handle (index + 1) with their reference counts. Nothing is mapped: the count is
-	// what AfxFreeLibrary acts on.
-	private static readonly List<string> s_rgLibraryNames = new List<string>();
-	private static readonly List<int> s_rgLibraryRefs = new List<int>();
 	private unsafe static CRuntimeClass* s_pCWinThreadClass;
 
 	internal static void Sleep(uint dwMilliseconds) => System.Threading.Thread.Sleep((int)dwMilliseconds);
 	internal static void Sleep(int iMilliseconds) => Sleep((uint)iMilliseconds);
-
-	internal static int AfxLoadLibrary(string lpszModuleName)
-	{
-		lock (s_rgLibraryNames)
-		{
-			int num = s_rgLibraryNames.IndexOf(lpszModuleName);
-			if (num < 0)
-			{
-				num = s_rgLibraryNames.Count;
-				s_rgLibraryNames.Add(lpszModuleName);
-				s_rgLibraryRefs.Add(0);
-			}
-			s_rgLibraryRefs[num]++;
-			return num + 1;
-		}
-	}
-
-	// As FreeLibrary: 0 (failure) for a handle that is not loaded.
-	internal static int AfxFreeLibrary(int hInstLib)
-	{
-		lock (s_rgLibraryNames)
-		{
-			if (hInstLib < 1 || hInstLib > s_rgLibraryRefs.Count || s_rgLibraryRefs[hInstLib - 1] == 0)
-			{
-				return 0;
-			}
-			s_rgLibraryRefs[hInstLib - 1]--;
-			return 1;
-		}
-	}
 
 	// The app's CWinApp part holds nothing here that needs releasing.
 	internal unsafe static void CWinAppRelease(CWinApp* pApp)

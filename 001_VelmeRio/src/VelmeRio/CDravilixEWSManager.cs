@@ -57,6 +57,8 @@ namespace VelmeRio
         public readonly ST_DEFAULT_FOLDER_MANAGER m_objST_DEFAULT_FOLDER_MANAGER;
         public Boolean m_bIsArchive;
         public Boolean m_bIsPublicFolder;
+        // Guards the busy delay and the waiter count that the threads of all managers share.
+        private static readonly Object m_objBackOfLock = new Object();
 
         private void DestroyManager()
         {
@@ -337,7 +339,10 @@ namespace VelmeRio
             }
             else
             {
-                Module1.g_iBackOfMiliSecond = Module1.g_iBackOfMiliSecond >= iBackOfMiliSecond ? Module1.g_iBackOfMiliSecond : iBackOfMiliSecond;
+                lock (m_objBackOfLock)
+                {
+                    Module1.g_iBackOfMiliSecond = Module1.g_iBackOfMiliSecond >= iBackOfMiliSecond ? Module1.g_iBackOfMiliSecond : iBackOfMiliSecond;
+                }
             }
             Int32 iCurrentBackOfTime = iBackOfMiliSecond;
             const Int32 SleepSecond = 1000;
@@ -349,7 +354,10 @@ namespace VelmeRio
                 return false;
             }
             // Counts the callers that are waiting. The last one to leave clears the shared delay.
-            Module1.g_iEWSBusyBackOfMiliSecondRunningCount++;
+            lock (m_objBackOfLock)
+            {
+                Module1.g_iEWSBusyBackOfMiliSecondRunningCount++;
+            }
             bIsReturn = true;
             if (Module1.g_dwJobRunningStatus != Module1.ENUM_RUNNIG_STATUS.STOP_RUNNING)
             {
@@ -394,10 +402,13 @@ namespace VelmeRio
                     bIsReturn = false;
                 }
             }
-            Module1.g_iEWSBusyBackOfMiliSecondRunningCount--;
-            // The shared delay is reset only when no other caller is still waiting. Otherwise it
-            // keeps the value the others rely on.
-            Module1.g_iBackOfMiliSecond = Module1.g_iEWSBusyBackOfMiliSecondRunningCount == 0 ? 0 : Module1.g_iBackOfMiliSecond;
+            lock (m_objBackOfLock)
+            {
+                Module1.g_iEWSBusyBackOfMiliSecondRunningCount--;
+                // The shared delay is reset only when no other caller is still waiting. Otherwise it
+                // keeps the value the others rely on.
+                Module1.g_iBackOfMiliSecond = Module1.g_iEWSBusyBackOfMiliSecondRunningCount == 0 ? 0 : Module1.g_iBackOfMiliSecond;
+            }
             if (bIsReturn == true)
             {
                 // Adds one extra second before a retry is allowed.
@@ -433,6 +444,7 @@ namespace VelmeRio
                 iBackOfMiliSecond = Module1.g_iBackOfMiliSecond;
             }
 
+            lock (m_objBackOfLock)
             {
                 Int32 iTmpBackOfMiliSecond = iBackOfMiliSecond;
 
@@ -744,7 +756,7 @@ namespace VelmeRio
                     }
                 case MapiPropertyType.FloatArray:
                     {
-                        iMapiPropertyDataType = PropertyDataType.MultipleFloating64;
+                        iMapiPropertyDataType = PropertyDataType.MultipleFloating32;
                         break;
                     }
                 case MapiPropertyType.Integer:
@@ -1051,8 +1063,7 @@ namespace VelmeRio
             {
                 List<Object> arrObjectValue = (List<object>)pMapiProperty.GetValue();
                 int iItemsCount = arrObjectValue.Count;
-                // The element type of the array is taken from the first value.
-                pValueArray = Array.CreateInstance(arrObjectValue[0].GetType(), iItemsCount);
+                pValueArray = Array.CreateInstance(typeof(byte[]), iItemsCount);
                 for (iIndex = 0; iIndex < iItemsCount; iIndex++)
                 {
                     object oTemp = arrObjectValue[iIndex];
