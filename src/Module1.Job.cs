@@ -34,11 +34,11 @@ internal partial class Module1
 		Module1.CWndConstruct((CWnd*)ptr3, (void*)(delegate*<CJobMBExportDlg*, AFX_MSGMAP*>)(&Module1.JobMBExportDlgGetMessageMap));
 		Module1.DialogDoModal((CDialog*)ptr3, Console.In);
 		Module1.CDialogRelease((CDialog*)ptr3);
-		Module1.delete((void*)ptr3, 180U);
+		Module1.delete(ptr3, 180U);
 		int result = Module1.JobMBExportAppExitInstance(ptr);
 		Module1.JobMBExportAppFreeGlobals(ptr);
 		Module1.JobMBExportAppRelease(ptr);
-		Module1.delete((void*)ptr, 176U);
+		Module1.delete(ptr, 176U);
 		Module1.SingleInstanceAppRelease(ptr2);
 		return result;
 	}
@@ -114,7 +114,7 @@ internal partial class Module1
 	{
 		CEvent* ptr = (CEvent*)(*(int*)((byte*)pThis + 144));
 		Module1.CEventDestroy(ptr);
-		Module1.delete((void*)ptr, 8U);
+		Module1.delete(ptr, 8U);
 		*(int*)((byte*)pThis + 144) = 0;
 	}
 
@@ -142,10 +142,10 @@ internal partial class Module1
 	{
 		CMultiLock* ptr = (CMultiLock*)(*(int*)((byte*)pThis + 16));
 		Module1.MultiLockDestroy(ptr);
-		Module1.delete((void*)ptr, 80U);
+		Module1.delete(ptr, 80U);
 		CEvent* ptr2 = (CEvent*)(*(int*)pThis);
 		Module1.CEventDestroy(ptr2);
-		Module1.delete((void*)ptr2, 8U);
+		Module1.delete(ptr2, 8U);
 		*(int*)((byte*)pThis + 16) = 0;
 		*(int*)pThis = 0;
 	}
@@ -184,9 +184,9 @@ internal partial class Module1
 		{
 			CSCExportMultiItemThread* ptr2 = (CSCExportMultiItemThread*)(*(int*)((byte*)ptr + 552));
 			Module1.MultiItemThreadDestroy(ptr2);
-			Module1.delete((void*)ptr2, 332U);
+			Module1.delete(ptr2, 332U);
 			Module1.CDialogRelease((CDialog*)ptr);
-			Module1.delete((void*)ptr, 25336U);
+			Module1.delete(ptr, 25336U);
 			*(int*)((byte*)pThis + 68) = 0;
 			*(int*)((byte*)pThis + 32) = 0;
 		}

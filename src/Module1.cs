@@ -18,7 +18,7 @@ internal partial class Module1
 		{
 			do
 			{
-				Module1.SingleGSuitMBExportInPSTMessageLoop((void*)pDlg);
+				Module1.SingleGSuitMBExportInPSTMessageLoop(pDlg);
 			}
 			while (Module1.MultiItemThreadWait((CSCExportMultiItemThread*)(*(int*)((byte*)pDlg + 552)), 200, true) != true);
 		}
@@ -38,8 +38,7 @@ internal partial class Module1
 		// from showing the window. The dialog can still be moved or sized while it stays hidden.
 		if (lpwndpos != null)
 		{
-			void* ptr = (void*)lpwndpos;
-			*(int*)((byte*)ptr + 24) &= -65;
+			*(int*)((byte*)lpwndpos + 24) &= -65;
 		}
 	}
 
@@ -298,34 +297,20 @@ internal partial class Module1
 	{
 		// This copies the struct field by field. String members go through AssignString instead of
 		// a raw byte copy, so each copy owns its own string.
-		byte* ptr = (byte*)pST_LIVE_MAIL_DATADest + 44;
-		byte* ptr2 = (byte*)pST_LIVE_MAIL_DATASrc + 44;
-		*(sbyte*)ptr = *(sbyte*)ptr2;
-		void* ptr3 = (void*)pST_LIVE_MAIL_DATADest;
-		void* ptr4 = (void*)pST_LIVE_MAIL_DATASrc;
-		*(int*)((byte*)ptr3 + 4) = *(int*)((byte*)ptr4 + 4);
+		*(sbyte*)((byte*)pST_LIVE_MAIL_DATADest + 44) = *(sbyte*)((byte*)pST_LIVE_MAIL_DATASrc + 44);
+		*(int*)((byte*)pST_LIVE_MAIL_DATADest + 4) = *(int*)((byte*)pST_LIVE_MAIL_DATASrc + 4);
 		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 8), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 8));
 		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 12), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 12));
 		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 24), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 24));
 		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 28), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 28));
-		byte* ptr5 = (byte*)pST_LIVE_MAIL_DATADest + 32;
-		byte* ptr6 = (byte*)pST_LIVE_MAIL_DATASrc + 32;
-		*(sbyte*)ptr5 = *(sbyte*)ptr6;
-		void* ptr7 = (void*)pST_LIVE_MAIL_DATADest;
-		void* ptr8 = (void*)pST_LIVE_MAIL_DATASrc;
-		*(int*)((byte*)ptr7 + 36) = *(int*)((byte*)ptr8 + 36);
+		*(sbyte*)((byte*)pST_LIVE_MAIL_DATADest + 32) = *(sbyte*)((byte*)pST_LIVE_MAIL_DATASrc + 32);
+		*(int*)((byte*)pST_LIVE_MAIL_DATADest + 36) = *(int*)((byte*)pST_LIVE_MAIL_DATASrc + 36);
 		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 16), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 16));
 		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 20), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 20));
 		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 40), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 40));
-		void* ptr9 = (void*)pST_LIVE_MAIL_DATADest;
-		void* ptr10 = (void*)pST_LIVE_MAIL_DATASrc;
-		*(double*)((byte*)ptr9 + 64) = *(double*)((byte*)ptr10 + 64);
-		void* ptr11 = (void*)pST_LIVE_MAIL_DATADest;
-		void* ptr12 = (void*)pST_LIVE_MAIL_DATASrc;
-		*(double*)((byte*)ptr11 + 56) = *(double*)((byte*)ptr12 + 56);
-		void* ptr13 = (void*)pST_LIVE_MAIL_DATADest;
-		void* ptr14 = (void*)pST_LIVE_MAIL_DATASrc;
-		*(double*)((byte*)ptr13 + 72) = *(double*)((byte*)ptr14 + 72);
+		*(double*)((byte*)pST_LIVE_MAIL_DATADest + 64) = *(double*)((byte*)pST_LIVE_MAIL_DATASrc + 64);
+		*(double*)((byte*)pST_LIVE_MAIL_DATADest + 56) = *(double*)((byte*)pST_LIVE_MAIL_DATASrc + 56);
+		*(double*)((byte*)pST_LIVE_MAIL_DATADest + 72) = *(double*)((byte*)pST_LIVE_MAIL_DATASrc + 72);
 		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 48), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 48));
 	}
 
@@ -365,8 +350,7 @@ internal partial class Module1
 		// null.
 		if (nCount != 0)
 		{
-			ST_FOLDER_DUP_MAP** array = pElements;
-			if (array == null)
+			if (pElements == null)
 			{
 				AfxThrowInvalidArgException();
 			}
@@ -392,10 +376,9 @@ internal partial class Module1
 					{
 						num2 = num;
 					}
-					uint num3 = num2;
-					Module1.ArchiveWrite(ar, (void*)ptr, num3 * 4U);
-					num -= num3;
-					ptr = (ST_FOLDER_DUP_MAP**)((byte*)ptr + num3 * 4U);
+					Module1.ArchiveWrite(ar, ptr, num2 * 4U);
+					num -= num2;
+					ptr = (ST_FOLDER_DUP_MAP**)((byte*)ptr + num2 * 4U);
 				}
 				while (num > 0U);
 			}
@@ -417,16 +400,15 @@ internal partial class Module1
 					{
 						num2 = num;
 					}
-					uint num3 = num2;
 					// A short read means the archive ended early. Loading stops with an archive
 					// exception instead of leaving part of the array unfilled.
-					if (Module1.ArchiveRead(ar, (void*)ptr, num3 * 4U) != num3 * 4U)
+					if (Module1.ArchiveRead(ar, ptr, num2 * 4U) != num2 * 4U)
 					{
 						AfxThrowArchiveException(3, 0);
 						break;
 					}
-					num -= num3;
-					ptr = (ST_FOLDER_DUP_MAP**)((byte*)ptr + num3 * 4U);
+					num -= num2;
+					ptr = (ST_FOLDER_DUP_MAP**)((byte*)ptr + num2 * 4U);
 				}
 				while (num > 0U);
 			}
@@ -454,30 +436,26 @@ internal partial class Module1
 		// This keeps a repeated call harmless.
 		if (Module1.g_pST_JOB_NAME != null)
 		{
-			ST_JOB_NAME* ptr = Module1.g_pST_JOB_NAME;
-			Module1.DestroyJobName((ST_JOB_NAME*)Module1.g_pST_JOB_NAME);
-			Module1.delete((void*)ptr, 88U);
+			Module1.DestroyJobName(Module1.g_pST_JOB_NAME);
+			Module1.delete(Module1.g_pST_JOB_NAME, 88U);
 			Module1.g_pST_JOB_NAME = null;
 		}
 		if (Module1.g_pST_O365_TO_GSUIT_MIGRATION_JOB != null)
 		{
-			ST_O365_TO_GSUIT_MIGRATION_JOB* ptr2 = Module1.g_pST_O365_TO_GSUIT_MIGRATION_JOB;
-			Module1.DestroyMigrationJob((ST_O365_TO_GSUIT_MIGRATION_JOB*)Module1.g_pST_O365_TO_GSUIT_MIGRATION_JOB);
-			Module1.delete((void*)ptr2, 792U);
+			Module1.DestroyMigrationJob(Module1.g_pST_O365_TO_GSUIT_MIGRATION_JOB);
+			Module1.delete(Module1.g_pST_O365_TO_GSUIT_MIGRATION_JOB, 792U);
 			Module1.g_pST_O365_TO_GSUIT_MIGRATION_JOB = null;
 		}
 		if (Module1.g_pST_GSUIT_PROJECT_DETAILS != null)
 		{
-			ST_GSUIT_PROJECT_DETAILS* ptr3 = Module1.g_pST_GSUIT_PROJECT_DETAILS;
-			Module1.DestroyGSuitProjectDetails((ST_GSUIT_PROJECT_DETAILS*)Module1.g_pST_GSUIT_PROJECT_DETAILS);
-			Module1.delete((void*)ptr3, 112U);
+			Module1.DestroyGSuitProjectDetails(Module1.g_pST_GSUIT_PROJECT_DETAILS);
+			Module1.delete(Module1.g_pST_GSUIT_PROJECT_DETAILS, 112U);
 			Module1.g_pST_GSUIT_PROJECT_DETAILS = null;
 		}
 		if (Module1.g_pST_O365_PROJECT_DETAILS != null)
 		{
-			ST_O365_PROJECT_DETAILS* ptr4 = Module1.g_pST_O365_PROJECT_DETAILS;
-			Module1.DestroyO365ProjectDetails((ST_O365_PROJECT_DETAILS*)Module1.g_pST_O365_PROJECT_DETAILS);
-			Module1.delete((void*)ptr4, 120U);
+			Module1.DestroyO365ProjectDetails(Module1.g_pST_O365_PROJECT_DETAILS);
+			Module1.delete(Module1.g_pST_O365_PROJECT_DETAILS, 120U);
 			Module1.g_pST_O365_PROJECT_DETAILS = null;
 		}
 	}
@@ -487,9 +465,8 @@ internal partial class Module1
 		// The job lock is torn down before the base ExitInstance runs.
 		if (Module1.g_pEvetnUpdateJobInstance != null)
 		{
-			CSCSingleThreadLock* ptr = Module1.g_pEvetnUpdateJobInstance;
 			Module1.SingleThreadLockDestroy(Module1.g_pEvetnUpdateJobInstance);
-			Module1.delete((void*)ptr, 28U);
+			Module1.delete(Module1.g_pEvetnUpdateJobInstance, 28U);
 			Module1.g_pEvetnUpdateJobInstance = null;
 		}
 		return Module1.CWinAppExitInstance((CWinApp*)self);
@@ -664,15 +641,13 @@ internal partial class Module1
 		Module1.CWndDefault((CWnd*)self);
 		if (lpwndpos != null)
 		{
-			void* ptr = (void*)lpwndpos;
-			*(int*)((byte*)ptr + 24) &= -65;
+			*(int*)((byte*)lpwndpos + 24) &= -65;
 		}
 	}
 
 	internal unsafe static CSCExportMultiItemThread* MultiItemThreadConstruct(CSCExportMultiItemThread* pThis, int iMaxCount)
 	{
 		*(int*)((byte*)pThis + 4) = iMaxCount;
-		int* ptr = (int*)((byte*)pThis + 4);
 		int num;
 		// The worker count is forced into the range 1 to 40. A zero becomes 1, and anything above
 		// 40 becomes 40.
@@ -684,8 +659,7 @@ internal partial class Module1
 		{
 			num = *(int*)((byte*)pThis + 4);
 		}
-		*ptr = num;
-		int* ptr2 = (int*)((byte*)pThis + 4);
+		*(int*)((byte*)pThis + 4) = num;
 		int num2;
 		if (*(int*)((byte*)pThis + 4) <= 40)
 		{
@@ -695,7 +669,7 @@ internal partial class Module1
 		{
 			num2 = 40;
 		}
-		*ptr2 = num2;
+		*(int*)((byte*)pThis + 4) = num2;
 		int num3 = 0;
 		CSCExportMultiItemThread* ptr3 = (CSCExportMultiItemThread*)((byte*)pThis + 8);
 		// All 40 process slots are always built, even when fewer are active. This lets Destroy
@@ -703,51 +677,50 @@ internal partial class Module1
 		do
 		{
 			ST_MULTI_PROCESS* ptr4 = (ST_MULTI_PROCESS*)Module1.@new(152U);
-			ST_MULTI_PROCESS* g_pST_MULTI_PROCESS;
+			ST_MULTI_PROCESS* pProcess;
 			try
 			{
 				if (ptr4 != null)
 				{
-					g_pST_MULTI_PROCESS = Module1.MultiProcessConstruct(ptr4);
+					pProcess = Module1.MultiProcessConstruct(ptr4);
 				}
 				else
 				{
-					g_pST_MULTI_PROCESS = null;
+					pProcess = null;
 				}
 			}
 			catch
 			{
-				Module1.delete((void*)ptr4, 152U);
+				Module1.delete(ptr4, 152U);
 				throw;
 			}
-			void* ptr5 = (void*)ptr3;
-			*(int*)((byte*)ptr5 + 160) = *(int*)((byte*)g_pST_MULTI_PROCESS + 144);
-			*(int*)g_pST_MULTI_PROCESS = num3;
-			*(int*)ptr3 = (int)g_pST_MULTI_PROCESS;
+			*(int*)((byte*)ptr3 + 160) = *(int*)((byte*)pProcess + 144);
+			*(int*)pProcess = num3;
+			*(int*)ptr3 = (int)pProcess;
 			num3++;
 			ptr3 = (CSCExportMultiItemThread*)((byte*)ptr3 + 4);
 		}
 		while (num3 < 40);
 		CMultiLock* ptr6 = (CMultiLock*)Module1.@new(80U);
-		CMultiLock* g_pCSyncObjectEx;
+		CMultiLock* pMultiLock;
 		try
 		{
 			if (ptr6 != null)
 			{
 				// The lock waits only on the first active-count objects of the array.
-				g_pCSyncObjectEx = Module1.MultiLockConstruct((CMultiLock*)ptr6, (CSyncObject**)((byte*)pThis + 168), (uint)(*(int*)((byte*)pThis + 4)), 0);
+				pMultiLock = Module1.MultiLockConstruct(ptr6, (CSyncObject**)((byte*)pThis + 168), (uint)(*(int*)((byte*)pThis + 4)), 0);
 			}
 			else
 			{
-				g_pCSyncObjectEx = null;
+				pMultiLock = null;
 			}
 		}
 		catch
 		{
-			Module1.delete((void*)ptr6, 80U);
+			Module1.delete(ptr6, 80U);
 			throw;
 		}
-		*(int*)((byte*)pThis + 328) = (int)g_pCSyncObjectEx;
+		*(int*)((byte*)pThis + 328) = (int)pMultiLock;
 		*(int*)pThis = 200;
 		return pThis;
 	}
@@ -756,13 +729,13 @@ internal partial class Module1
 	{
 		// Passing a null window waits without a timeout and releases every active worker before
 		// the lock and the processes are freed.
-		Module1.MultiItemThreadRelease((CSCExportMultiItemThread*)pThis, (HWND__*)(UIntPtr)0);
+		Module1.MultiItemThreadRelease(pThis, null);
 		uint num = (uint)(*(int*)((byte*)pThis + 328));
 		if (num != 0U)
 		{
-			CMultiLock* g_pCSyncObjectEx = (CMultiLock*)num;
-			Module1.MultiLockDestroy(g_pCSyncObjectEx);
-			Module1.delete((void*)g_pCSyncObjectEx, 80U);
+			CMultiLock* pMultiLock = (CMultiLock*)num;
+			Module1.MultiLockDestroy(pMultiLock);
+			Module1.delete(pMultiLock, 80U);
 			*(int*)((byte*)pThis + 328) = 0;
 		}
 		CSCExportMultiItemThread* ptr = (CSCExportMultiItemThread*)((byte*)pThis + 8);
@@ -772,8 +745,8 @@ internal partial class Module1
 			ST_MULTI_PROCESS* ptr2 = (ST_MULTI_PROCESS*)(*(int*)ptr);
 			if (ptr2 != null)
 			{
-				Module1.MultiProcessDestroy((ST_MULTI_PROCESS*)ptr2);
-				Module1.delete((void*)ptr2, 152U);
+				Module1.MultiProcessDestroy(ptr2);
+				Module1.delete(ptr2, 152U);
 			}
 			*(int*)ptr = 0;
 			ptr = (CSCExportMultiItemThread*)((byte*)ptr + 4);
@@ -785,7 +758,6 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool MultiItemThreadWait(CSCExportMultiItemThread* pThis, int iLockTime, [MarshalAs(UnmanagedType.U1)] bool bReleseAll)
 	{
-		bool b = true;
 		// In MultiLockLock results, 128 and above are WAIT_ABANDONED_0 plus an index, and 258 is
 		// WAIT_TIMEOUT.
 		uint num = Module1.MultiLockLock((CMultiLock*)(*(int*)((byte*)pThis + 328)), (uint)iLockTime, 1, 0U);
@@ -816,7 +788,7 @@ internal partial class Module1
 			{
 				// When bReleseAll is set, every active worker slot is released once the wait
 				// completes.
-				if (bReleseAll == b)
+				if (bReleseAll)
 				{
 					int num4 = 0;
 					if (0 < *(int*)((byte*)pThis + 4))
@@ -970,7 +942,6 @@ internal partial class Module1
 
 	internal unsafe static void SingleThreadLockWait(CSCSingleThreadLock* pThis, [MarshalAs(UnmanagedType.U1)] bool bIsLock)
 	{
-		bool b = true;
 		CSCSingleThreadLock* ptr = (CSCSingleThreadLock*)((byte*)pThis + 16);
 		uint num;
 		for (;;)
@@ -980,7 +951,7 @@ internal partial class Module1
 			num = Module1.MultiLockLock((CMultiLock*)(*(int*)ptr), 1000U, 0, 0U);
 			// When locking and the wait is abandoned (128), the event is set and then reset, which
 			// leaves it in the reset state.
-			if (bIsLock == b && num == 128U)
+			if (bIsLock && num == 128U)
 			{
 				Module1.SingleThreadLockSet(pThis);
 				Module1.SingleThreadLockReset(pThis);
@@ -994,7 +965,7 @@ internal partial class Module1
 		}
 		// A successful lock leaves the event reset, so other waiters block. A wait for unlock sets
 		// it.
-		if (bIsLock == b)
+		if (bIsLock)
 		{
 			Module1.SingleThreadLockReset(pThis);
 		}
@@ -1006,7 +977,7 @@ internal partial class Module1
 
 	internal unsafe static void SingleThreadUnlock(CSCSingleThreadLock* pThis)
 	{
-		Module1.SingleThreadLockSet((CSCSingleThreadLock*)pThis);
+		Module1.SingleThreadLockSet(pThis);
 	}
 
 	internal unsafe static int SingleInstanceAppIsAlreadyRunning(CSingleInstanceApp* pThis)
@@ -1033,7 +1004,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				result = Module1.ThreadExportLiveMailboxesConstruct((CThreadExportLiveMailboxes*)ptr);
+				result = Module1.ThreadExportLiveMailboxesConstruct(ptr);
 			}
 			else
 			{
@@ -1044,7 +1015,7 @@ internal partial class Module1
 		{
 			// If construction throws, the raw allocation is deleted through the CObject deleter
 			// before the exception is rethrown.
-			Module1.___CxxCallUnwindDelDtor((delegate*<void*, void>)(&Module1.DeleteCObject), (void*)ptr);
+			Module1.___CxxCallUnwindDelDtor(&Module1.DeleteCObject, ptr);
 			throw;
 		}
 		return (CObject*)result;
@@ -1076,7 +1047,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				result = Module1.ThreadExportSingleLiveMailboxConstruct((CThreadExportSingleLiveMailbox*)ptr);
+				result = Module1.ThreadExportSingleLiveMailboxConstruct(ptr);
 			}
 			else
 			{
@@ -1085,7 +1056,7 @@ internal partial class Module1
 		}
 		catch
 		{
-			Module1.___CxxCallUnwindDelDtor((delegate*<void*, void>)(&Module1.DeleteCObject), (void*)ptr);
+			Module1.___CxxCallUnwindDelDtor(&Module1.DeleteCObject, ptr);
 			throw;
 		}
 		return (CObject*)result;
@@ -1099,25 +1070,25 @@ internal partial class Module1
 	internal unsafe static int ThreadExportSingleLiveMailboxCreateMainDialog(CThreadExportSingleLiveMailbox* pThis)
 	{
 		CDlgThreadExportMailboxInO365* ptr = (CDlgThreadExportMailboxInO365*)Module1.@new(25336U);
-		CDlgThreadExportMailboxInO365* m_pDlg;
+		CDlgThreadExportMailboxInO365* result;
 		try
 		{
 			if (ptr != null)
 			{
-				m_pDlg = Module1.DlgThreadExportMailboxInO365Construct((CDlgThreadExportMailboxInO365*)ptr, (CWnd*)((UIntPtr)0));
+				result = Module1.DlgThreadExportMailboxInO365Construct(ptr, null);
 			}
 			else
 			{
-				m_pDlg = null;
+				result = null;
 			}
 		}
 		catch
 		{
-			Module1.___CxxCallUnwindDelDtor((delegate*<void*, void>)(&Module1.DeleteCObject), (void*)ptr);
+			Module1.___CxxCallUnwindDelDtor(&Module1.DeleteCObject, ptr);
 			throw;
 		}
-		*(int*)((byte*)pThis + 68) = (int)m_pDlg;
-		*(int*)((byte*)pThis + 32) = (int)m_pDlg;
+		*(int*)((byte*)pThis + 68) = (int)result;
+		*(int*)((byte*)pThis + 32) = (int)result;
 		// Returning 0 here does not signal failure. The dialog has already been stored.
 		return 0;
 	}

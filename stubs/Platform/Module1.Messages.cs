@@ -219,7 +219,7 @@ internal partial class Module1
 			Console.WriteLine("running status " + Module1.g_dwJobRunningStatus);
 		}
 		Module1.SendMessage(pDlg, 16U, 0, 0);
-		Module1.delete((void*)ptr2, 12U);
-		Module1.delete((void*)ptr, 4100U);
+		Module1.delete(ptr2, 12U);
+		Module1.delete(ptr, 4100U);
 	}
 }
