@@ -7,7 +7,7 @@ internal partial class CDravilixOffice365ProjectLoginManager
 {
     /// <summary>
     /// Connects the EWS client to the user's mailbox on the server at the URL with the caller's
-    /// access token (m_sAutoAcsessToken) and reads the mailbox root, where both folder jobs start.
+    /// access token (m_sAutoAccessToken) and reads the mailbox root, where both folder jobs start.
     /// On failure the reason goes into the error record and false is returned.
     /// </summary>
     public unsafe bool Login(string strMailboxUri, string strUserName, ST_ErrorInfo* strError)
@@ -15,7 +15,7 @@ internal partial class CDravilixOffice365ProjectLoginManager
         m_sLoginUserName = strUserName;
         try
         {
-            m_pIEWSClient = EWSClient.GetEWSClient(strMailboxUri, new OAuthNetworkCredential(m_sLoginUserName, m_sAutoAcsessToken));
+            m_pIEWSClient = EWSClient.GetEWSClient(strMailboxUri, new OAuthNetworkCredential(m_sLoginUserName, m_sAutoAccessToken));
             m_objExchangeRootFolderInfo = m_pIEWSClient.GetFolderInfo("msgfolderroot");
             return true;
         }

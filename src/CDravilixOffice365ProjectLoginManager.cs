@@ -8,7 +8,7 @@ using ExchMailbox;
 
 internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
 {
-    public string m_sAutoAcsessToken = null;
+    public string m_sAutoAccessToken = null;
     public int m_bIsAutoRegistrationGetAllMailboxes = 0;
 
     private string m_sAccessTokenFilePath = null;
@@ -16,8 +16,8 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
 
     private string m_sAutoClientID = null;
 
-    private string m_sAutoClientSecrateID = null;
-    private string m_sAutoTenentID = null;
+    private string m_sAutoClientSecretID = null;
+    private string m_sAutoTenantID = null;
 
 
     private string m_sLoginUserName;
@@ -32,7 +32,7 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
     public string m_stringDirPath;
     public readonly ST_DEFAULT_FOLDER_MANAGER m_objST_DEFAULT_FOLDER_MANAGER = new ST_DEFAULT_FOLDER_MANAGER();
     public Microsoft.Identity.Client.IPublicClientApplication m_pPublicClientApp = null;
-    public int m_bAccsessTokanWriteFalse = 0;
+    public int m_bAccessTokenWriteFalse = 0;
 
 
     public Aspose.Email.Calendar.TaskCollection m_pTaskCollection;
@@ -65,7 +65,7 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
             // The finally block still disposes the folder manager if closing the session throws.
             try
             {
-                ColseRoutine();
+                CloseRoutine();
             }
             finally
             {
@@ -80,7 +80,7 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
     /// before it. The container string is split in step with the path, so its n-th segment is the
     /// content type of the n-th level. A null name or container throws at IndexOf.
     /// </summary>
-    public unsafe bool GetFolderHandele(string strFolderName, string strContainerClass, ST_ErrorInfo* strError)
+    public unsafe bool GetFolderHandle(string strFolderName, string strContainerClass, ST_ErrorInfo* strError)
     {
         Aspose.Email.Clients.Exchange.ExchangeFolderInfo pObjExchangeRootFolderInfo = this.m_objExchangeRootFolderInfo;
         if (pObjExchangeRootFolderInfo == null)
@@ -93,26 +93,26 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
         string strTempFolderPath = strFolderName;
         string strTempContainer = strContainerClass;
 
-        string FolderSeprator = "<<DravilixTagX12>>";
-        int Len = FolderSeprator.Length;
+        string FolderSeparator = "<<DravilixTagX12>>";
+        int Len = FolderSeparator.Length;
 
 
-        int nFolderSepratorPos = strFolderName.IndexOf(FolderSeprator);
-        int nContainerSepratorPos = strContainerClass.IndexOf(FolderSeprator);
-        if (nFolderSepratorPos != -1)
+        int nFolderSeparatorPos = strFolderName.IndexOf(FolderSeparator);
+        int nContainerSeparatorPos = strContainerClass.IndexOf(FolderSeparator);
+        if (nFolderSeparatorPos != -1)
         {
             do
             {
                 // A level past the last container separator keeps the class of the level before.
-                if (nFolderSepratorPos != -1)
+                if (nFolderSeparatorPos != -1)
                 {
-                    strTempFolderPath = strFolderName.Substring(0, nFolderSepratorPos);
-                    strFolderName = strFolderName.Substring(nFolderSepratorPos + Len);
+                    strTempFolderPath = strFolderName.Substring(0, nFolderSeparatorPos);
+                    strFolderName = strFolderName.Substring(nFolderSeparatorPos + Len);
                 }
-                if (nContainerSepratorPos != -1)
+                if (nContainerSeparatorPos != -1)
                 {
-                    strTempContainer = strContainerClass.Substring(0, nContainerSepratorPos);
-                    strContainerClass = strContainerClass.Substring(nContainerSepratorPos + Len);
+                    strTempContainer = strContainerClass.Substring(0, nContainerSeparatorPos);
+                    strContainerClass = strContainerClass.Substring(nContainerSeparatorPos + Len);
 
                 }
 
@@ -123,9 +123,9 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
                     m_CurrentExchangeFolderInfo = CreateFolder(m_CurrentExchangeFolderInfo, strTempFolderPath, strTempContainer, strError);
                 }
 
-                nFolderSepratorPos = strFolderName.IndexOf(FolderSeprator);
-                nContainerSepratorPos = strContainerClass.IndexOf(FolderSeprator);
-            } while (nFolderSepratorPos != -1);
+                nFolderSeparatorPos = strFolderName.IndexOf(FolderSeparator);
+                nContainerSeparatorPos = strContainerClass.IndexOf(FolderSeparator);
+            } while (nFolderSeparatorPos != -1);
 
 
         }
@@ -142,7 +142,7 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
         return bFlag;
     }
 
-    public unsafe bool GetPublicFolderHandele(string strFolderName, string strContainerClass, ST_ErrorInfo* strError)
+    public unsafe bool GetPublicFolderHandle(string strFolderName, string strContainerClass, ST_ErrorInfo* strError)
     {
         Aspose.Email.Clients.Exchange.ExchangeFolderInfo pObjExchangeRootFolderInfo = this.m_objExchangeRootFolderInfo;
         if (pObjExchangeRootFolderInfo == null)
@@ -158,25 +158,25 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
 
         string strTempContainer = strContainerClass;
 
-        string FolderSeprator = "<<DravilixTagX12>>";
-        int Len = FolderSeprator.Length;
+        string FolderSeparator = "<<DravilixTagX12>>";
+        int Len = FolderSeparator.Length;
 
 
-        int nFolderSepratorPos = strFolderName.IndexOf(FolderSeprator);
-        int nContainerSepratorPos = strContainerClass.IndexOf(FolderSeprator);
-        if (nFolderSepratorPos != -1)
+        int nFolderSeparatorPos = strFolderName.IndexOf(FolderSeparator);
+        int nContainerSeparatorPos = strContainerClass.IndexOf(FolderSeparator);
+        if (nFolderSeparatorPos != -1)
         {
             do
             {
-                if (nFolderSepratorPos != -1)
+                if (nFolderSeparatorPos != -1)
                 {
-                    strTempFolderPath = strFolderName.Substring(0, nFolderSepratorPos);
-                    strFolderName = strFolderName.Substring(nFolderSepratorPos + Len);
+                    strTempFolderPath = strFolderName.Substring(0, nFolderSeparatorPos);
+                    strFolderName = strFolderName.Substring(nFolderSeparatorPos + Len);
                 }
-                if (nContainerSepratorPos != -1)
+                if (nContainerSeparatorPos != -1)
                 {
-                    strTempContainer = strContainerClass.Substring(0, nContainerSepratorPos);
-                    strContainerClass = strContainerClass.Substring(nContainerSepratorPos + Len);
+                    strTempContainer = strContainerClass.Substring(0, nContainerSeparatorPos);
+                    strContainerClass = strContainerClass.Substring(nContainerSeparatorPos + Len);
 
                 }
 
@@ -197,9 +197,9 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
                 }
 
 
-                nFolderSepratorPos = strFolderName.IndexOf(FolderSeprator);
-                nContainerSepratorPos = strContainerClass.IndexOf(FolderSeprator);
-            } while (nFolderSepratorPos != -1);
+                nFolderSeparatorPos = strFolderName.IndexOf(FolderSeparator);
+                nContainerSeparatorPos = strContainerClass.IndexOf(FolderSeparator);
+            } while (nFolderSeparatorPos != -1);
 
 
         }
@@ -222,7 +222,7 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
         return bFlag;
     }
 
-    private void ColseRoutine()
+    private void CloseRoutine()
     {
         CloseSession();
     }

@@ -14,7 +14,7 @@ internal class CDravilixOneDriveManager : IDisposable
     private string m_strClientId;
     private string m_strClientSecret;
     private string m_strTenantId;
-    private string m_strCurrectUserEmail;
+    private string m_strCurrentUserEmail;
     private System.Net.Http.HttpClient m_pHttpClient;
 
     public CDravilixOneDriveManager()
@@ -27,7 +27,7 @@ internal class CDravilixOneDriveManager : IDisposable
         m_strTenantId = "";
         m_strAccessToken = "";
         m_bProcessStop = false;
-        m_strCurrectUserEmail = "";
+        m_strCurrentUserEmail = "";
         m_pHttpClient = new System.Net.Http.HttpClient();
         // A request on this client fails with a timeout after one minute.
         m_pHttpClient.Timeout = TimeSpan.FromMinutes(1);

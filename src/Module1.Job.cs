@@ -2,20 +2,20 @@ using System;
 
 internal partial class Module1
 {
-	internal static class ENUM_RUNNIG_STATUS
+	internal static class ENUM_RUNNING_STATUS
 	{
 		internal const uint STOP_RUNNING = 2U;
 	}
 
 	// 0 idle, 1 running, 2 stopped, 3 paused.
 	internal static uint g_dwJobRunningStatus;
-	internal static int g_iBackOfMiliSecond;
-	internal static int g_iEWSBusyBackOfMiliSecondRunningCount;
+	internal static int g_iBackOffMilliseconds;
+	internal static int g_iEWSBusyBackOffMillisecondsRunningCount;
 	internal unsafe static ST_JOB_NAME* g_pST_JOB_NAME;
 	internal unsafe static ST_O365_TO_GSUIT_MIGRATION_JOB* g_pST_O365_TO_GSUIT_MIGRATION_JOB;
 	internal unsafe static ST_GSUIT_PROJECT_DETAILS* g_pST_GSUIT_PROJECT_DETAILS;
 	internal unsafe static ST_O365_PROJECT_DETAILS* g_pST_O365_PROJECT_DETAILS;
-	internal unsafe static CSCSingleThreadLock* g_pEvetnUpdateJobInstance;
+	internal unsafe static CSCSingleThreadLock* g_pEventUpdateJobInstance;
 	private unsafe static AFX_MSGMAP* s_pJobMBExportDlgMessageMap;
 	private unsafe static AFX_MSGMAP* s_pJobMBExportAppMessageMap;
 	private unsafe static AFX_MSGMAP* s_pDlgThreadExportMailboxMessageMap;
@@ -29,7 +29,7 @@ internal partial class Module1
 			Console.Error.WriteLine("JobMBExport is already running; this copy ends.");
 			return 1;
 		}
-		Module1.g_pEvetnUpdateJobInstance = Module1.SingleThreadLockConstruct((CSCSingleThreadLock*)Module1.@new(28U));
+		Module1.g_pEventUpdateJobInstance = Module1.SingleThreadLockConstruct((CSCSingleThreadLock*)Module1.@new(28U));
 		CJobMBExportDlg* ptr3 = (CJobMBExportDlg*)Module1.@new(180U);
 		Module1.CWndConstruct((CWnd*)ptr3, (void*)(delegate*<CJobMBExportDlg*, AFX_MSGMAP*>)(&Module1.JobMBExportDlgGetMessageMap));
 		Module1.DialogDoModal((CDialog*)ptr3, Console.In);
@@ -59,7 +59,7 @@ internal partial class Module1
 
 	internal unsafe static void JobMBExportDlgStopJob(CJobMBExportDlg* self)
 	{
-		Module1.g_dwJobRunningStatus = ENUM_RUNNIG_STATUS.STOP_RUNNING;
+		Module1.g_dwJobRunningStatus = ENUM_RUNNING_STATUS.STOP_RUNNING;
 	}
 
 	internal unsafe static void JobMBExportDlgPauseJob(CJobMBExportDlg* self)

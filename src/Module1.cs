@@ -463,11 +463,11 @@ internal partial class Module1
 	internal unsafe static int JobMBExportAppExitInstance(CJobMBExportApp* self)
 	{
 		// The job lock is torn down before the base ExitInstance runs.
-		if (Module1.g_pEvetnUpdateJobInstance != null)
+		if (Module1.g_pEventUpdateJobInstance != null)
 		{
-			Module1.SingleThreadLockDestroy(Module1.g_pEvetnUpdateJobInstance);
-			Module1.delete(Module1.g_pEvetnUpdateJobInstance, 28U);
-			Module1.g_pEvetnUpdateJobInstance = null;
+			Module1.SingleThreadLockDestroy(Module1.g_pEventUpdateJobInstance);
+			Module1.delete(Module1.g_pEventUpdateJobInstance, 28U);
+			Module1.g_pEventUpdateJobInstance = null;
 		}
 		return Module1.CWinAppExitInstance((CWinApp*)self);
 	}
@@ -756,7 +756,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool MultiItemThreadWait(CSCExportMultiItemThread* pThis, int iLockTime, [MarshalAs(UnmanagedType.U1)] bool bReleseAll)
+	internal unsafe static bool MultiItemThreadWait(CSCExportMultiItemThread* pThis, int iLockTime, [MarshalAs(UnmanagedType.U1)] bool bReleaseAll)
 	{
 		// In MultiLockLock results, 128 and above are WAIT_ABANDONED_0 plus an index, and 258 is
 		// WAIT_TIMEOUT.
@@ -786,9 +786,9 @@ internal partial class Module1
 			}
 			else
 			{
-				// When bReleseAll is set, every active worker slot is released once the wait
+				// When bReleaseAll is set, every active worker slot is released once the wait
 				// completes.
-				if (bReleseAll)
+				if (bReleaseAll)
 				{
 					int num4 = 0;
 					if (0 < *(int*)((byte*)pThis + 4))

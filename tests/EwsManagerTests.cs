@@ -76,11 +76,11 @@ public class EwsManagerTests
         CDravilixEWSManager pManager = Connect(1, User, "user-pw", null, ref strError);
         StandInFolder pInbox = m_pMailbox.Root.Folders[0];
         Assert.True(pManager.UpdateLastFolder(pInbox.Id, ref strError));
-        ExchangeService pOldService = pManager.m_pExchaneService;
+        ExchangeService pOldService = pManager.m_pExchangeService;
 
         // The rebuilt service takes the credentials of the one it replaces.
         Assert.True(pManager.InitializeNewExchangeService(ref strError));
-        Assert.NotSame(pOldService, pManager.m_pExchaneService);
+        Assert.NotSame(pOldService, pManager.m_pExchangeService);
         Assert.Equal(pInbox.Id, pManager.GetCurFolderId());
         Assert.NotNull(pManager.GetEmailMessage(m_pItem.Id, ref strError));
 
@@ -142,7 +142,7 @@ public class EwsManagerTests
         String strRefreshed = pManager.GetAccessToken(ref lExpire);
         Assert.NotEqual(strToken, strRefreshed);
         Assert.InRange(DateTime.FromFileTime(lExpire), DateTime.Now.AddMinutes(59), DateTime.Now.AddMinutes(60));
-        Assert.Equal(strRefreshed, ((OAuthCredentials)pManager.m_pExchaneService.Credentials).Token);
+        Assert.Equal(strRefreshed, ((OAuthCredentials)pManager.m_pExchangeService.Credentials).Token);
 
         // Far from expiry: kept.
         Assert.True(pManager.CheckAndInitializeExpireAccessToken(ref strError));
@@ -158,7 +158,7 @@ public class EwsManagerTests
         Assert.True(pManager.UpdateLastFolder(m_pMailbox.Root.Folders[0].Id, ref strError));
         pManager.Dispose();
         Int64 lExpire = 0;
-        Assert.Null(pManager.m_pExchaneService);
+        Assert.Null(pManager.m_pExchangeService);
         Assert.Null(pManager.m_pExchangeEWSPropertyObject);
         Assert.Null(pManager.GetCurFolderId());
         Assert.Null(pManager.GetRootFolderId());

@@ -17,14 +17,14 @@ public class EwsRulesTests : IDisposable
     public EwsRulesTests()
     {
         Module1.g_dwJobRunningStatus = 1U;
-        Module1.g_iBackOfMiliSecond = 0;
-        Module1.g_iEWSBusyBackOfMiliSecondRunningCount = 0;
+        Module1.g_iBackOffMilliseconds = 0;
+        Module1.g_iEWSBusyBackOffMillisecondsRunningCount = 0;
     }
 
     public void Dispose()
     {
         Module1.g_dwJobRunningStatus = 0U;
-        Module1.g_iBackOfMiliSecond = 0;
+        Module1.g_iBackOffMilliseconds = 0;
     }
 
     [Fact]
@@ -34,40 +34,40 @@ public class EwsRulesTests : IDisposable
         Assert.Equal(0, m_pManager.GetBackOffMilliseconds(new ServiceResponseException(new ServiceResponse(ServiceError.ErrorItemNotFound, "gone"))));
 
         Int32 iDelay = 45000;
-        m_pManager.UpdateEWSBusyBackOfMiliSecond(ref iDelay);
+        m_pManager.UpdateEWSBusyBackOffMilliseconds(ref iDelay);
         Assert.Equal(50000, iDelay);
         iDelay = 90000;
-        m_pManager.UpdateEWSBusyBackOfMiliSecond(ref iDelay);
+        m_pManager.UpdateEWSBusyBackOffMilliseconds(ref iDelay);
         Assert.Equal(100000, iDelay);
         // A smaller request adopts the shared maximum, which never shrinks here.
         iDelay = 20000;
-        m_pManager.UpdateEWSBusyBackOfMiliSecond(ref iDelay);
+        m_pManager.UpdateEWSBusyBackOffMilliseconds(ref iDelay);
         Assert.Equal(100000, iDelay);
         iDelay = 30 * 60 * 1000;
-        m_pManager.UpdateEWSBusyBackOfMiliSecond(ref iDelay);
+        m_pManager.UpdateEWSBusyBackOffMilliseconds(ref iDelay);
         Assert.Equal(20 * 60 * 1000, iDelay);
-        Assert.Equal(20 * 60 * 1000, Module1.g_iBackOfMiliSecond);
+        Assert.Equal(20 * 60 * 1000, Module1.g_iBackOffMilliseconds);
     }
 
     [Fact]
     public void BusyWaitSleepsTheDelayThenClearsIt()
     {
-        Assert.False(m_pManager.EWSBusyBackOfMiliSecond(0));
+        Assert.False(m_pManager.EWSBusyBackOffMilliseconds(0));
 
         Stopwatch pWatch = Stopwatch.StartNew();
-        Assert.True(m_pManager.EWSBusyBackOfMiliSecond(2000));
+        Assert.True(m_pManager.EWSBusyBackOffMilliseconds(2000));
         Assert.InRange(pWatch.ElapsedMilliseconds, 2900, 6000);
-        Assert.Equal(0, Module1.g_iBackOfMiliSecond);
-        Assert.Equal(0, Module1.g_iEWSBusyBackOfMiliSecondRunningCount);
+        Assert.Equal(0, Module1.g_iBackOffMilliseconds);
+        Assert.Equal(0, Module1.g_iEWSBusyBackOffMillisecondsRunningCount);
 
         pWatch.Restart();
         Assert.True(m_pManager.RetrySleepTime(1000));
         Assert.InRange(pWatch.ElapsedMilliseconds, 900, 3000);
 
-        Module1.g_dwJobRunningStatus = Module1.ENUM_RUNNIG_STATUS.STOP_RUNNING;
-        Assert.False(m_pManager.EWSBusyBackOfMiliSecond(2000));
+        Module1.g_dwJobRunningStatus = Module1.ENUM_RUNNING_STATUS.STOP_RUNNING;
+        Assert.False(m_pManager.EWSBusyBackOffMilliseconds(2000));
         Assert.False(m_pManager.RetrySleepTime(0));
-        Assert.Equal(0, Module1.g_iBackOfMiliSecond);
+        Assert.Equal(0, Module1.g_iBackOffMilliseconds);
     }
 
     [Fact]
@@ -93,9 +93,9 @@ public class EwsRulesTests : IDisposable
     {
         Assert.Equal(PropertyDataType.MultipleString, m_pManager.GetMapiPropertyDataType(MapiPropertyType.StringArray));
         Assert.Equal(PropertyDataType.Unspecified, m_pManager.GetMapiPropertyDataType(MapiPropertyType.ObjectArray));
-        Assert.Equal(MapiPropertyType.String, m_pManager.GetEWsPropertyDataType(30));
-        Assert.Equal(MapiPropertyType.StringArray, m_pManager.GetEWsPropertyDataType(4127));
-        Assert.Equal(MapiPropertyType.ApplicationTime, m_pManager.GetEWsPropertyDataType(9999));
+        Assert.Equal(MapiPropertyType.String, m_pManager.GetEWSPropertyDataType(30));
+        Assert.Equal(MapiPropertyType.StringArray, m_pManager.GetEWSPropertyDataType(4127));
+        Assert.Equal(MapiPropertyType.ApplicationTime, m_pManager.GetEWSPropertyDataType(9999));
         Assert.Equal(PhysicalAddressIndex.Business, m_pManager.GetPhysicalAddressIndex(2));
         Assert.Equal(PhysicalAddressIndex.None, m_pManager.GetPhysicalAddressIndex(4));
         Assert.Equal(FileAsMapping.Empty, m_pManager.GetFileAsMappingValue(0));
@@ -147,7 +147,7 @@ public class EwsRulesTests : IDisposable
         pItems.HighlightTerms.Add(new HighlightTerm());
         m_pManager.m_pItemCollection = pItems;
         m_pManager.m_pStrItemCollectionError = "page failed";
-        m_pManager.ReleseItemCollectionData();
+        m_pManager.ReleaseItemCollectionData();
         Assert.Null(m_pManager.m_pItemCollection);
         Assert.Null(m_pManager.m_pStrItemCollectionError);
         Assert.Empty(pItems.Items);
@@ -156,9 +156,9 @@ public class EwsRulesTests : IDisposable
         FindFoldersResults pFolders = new FindFoldersResults();
         pFolders.Folders.Add(new Folder());
         pFolders.Folders.Add(new Folder());
-        m_pManager.ReleseFolderCollectionData(pFolders);
+        m_pManager.ReleaseFolderCollectionData(pFolders);
         Assert.Empty(pFolders.Folders);
-        m_pManager.ReleseFolderCollectionData(null);
+        m_pManager.ReleaseFolderCollectionData(null);
     }
 
     private static Byte[] Values(params Byte[][] arrValues)

@@ -13,7 +13,7 @@ public unsafe class LoginManagerTests
     {
         pServer = StandInExchangeServer.Start(strHost, ExchangeVersion.Exchange2013_SP1);
         pMailbox = pServer.AddMailbox(User, "pw");
-        return new CDravilixOffice365ProjectLoginManager { m_sAutoAcsessToken = pServer.IssueToken(User, dtTokenExpires) };
+        return new CDravilixOffice365ProjectLoginManager { m_sAutoAccessToken = pServer.IssueToken(User, dtTokenExpires) };
     }
 
     private static CDravilixOffice365ProjectLoginManager LoggedIn(string strHost, out StandInExchangeServer pServer, out StandInMailbox pMailbox)
@@ -46,7 +46,7 @@ public unsafe class LoginManagerTests
         string strPath = "Export" + Sep + Sep + "2024" + Sep + "Jan";
         string strClasses = "IPF.Note" + Sep + Sep + "IPF.Appointment" + Sep + "IPF.Contact";
 
-        Assert.True(pManager.GetFolderHandele(strPath, strClasses, &info));
+        Assert.True(pManager.GetFolderHandle(strPath, strClasses, &info));
         StandInFolder pExport = Child(pMailbox.Root, "Export");
         StandInFolder p2024 = Child(pExport, "2024");
         StandInFolder pJan = Child(p2024, "Jan");
@@ -54,14 +54,14 @@ public unsafe class LoginManagerTests
         Assert.Equal(pJan.Id, pManager.m_CurrentExchangeFolderInfo.Uri);
 
         // A second call finds the same folders and creates none.
-        Assert.True(pManager.GetFolderHandele(strPath, strClasses, &info));
+        Assert.True(pManager.GetFolderHandle(strPath, strClasses, &info));
         Assert.Equal(pJan.Id, pManager.m_CurrentExchangeFolderInfo.Uri);
         Assert.Equal(5, pMailbox.Root.Folders.Count);
         Assert.Single(pExport.Folders);
         Assert.Single(p2024.Folders);
 
         // A nested path with a single class: every level takes that class.
-        Assert.True(EndsTrue(() => pManager.GetFolderHandele("Archive" + Sep + "Old", "IPF.Note", null)));
+        Assert.True(EndsTrue(() => pManager.GetFolderHandle("Archive" + Sep + "Old", "IPF.Note", null)));
         Assert.Equal("IPF.Note", Child(Child(pMailbox.Root, "Archive"), "Old").FolderClass);
     }
 
@@ -71,7 +71,7 @@ public unsafe class LoginManagerTests
         CDravilixOffice365ProjectLoginManager pManager = LoggedIn("pub.login.test", out StandInExchangeServer pServer, out StandInMailbox pMailbox);
         ST_ErrorInfo info = default;
 
-        Assert.True(pManager.GetPublicFolderHandele("Shared" + Sep + "Team" + Sep + "Week", Sep + "IPM.Appointment" + Sep + "IPM.Task", &info));
+        Assert.True(pManager.GetPublicFolderHandle("Shared" + Sep + "Team" + Sep + "Week", Sep + "IPM.Appointment" + Sep + "IPM.Task", &info));
         StandInFolder pShared = Child(pServer.PublicFoldersRoot, "Shared");
         StandInFolder pTeam = Child(pShared, "Team");
         StandInFolder pWeek = Child(pTeam, "Week");
@@ -79,7 +79,7 @@ public unsafe class LoginManagerTests
         Assert.Equal(pWeek.Id, pManager.m_CurrentExchangeFolderInfo.Uri);
         Assert.Equal(4, pMailbox.Root.Folders.Count);
 
-        Assert.True(EndsTrue(() => pManager.GetPublicFolderHandele("Board" + Sep + "Minutes", "IPM.Task", null)));
+        Assert.True(EndsTrue(() => pManager.GetPublicFolderHandle("Board" + Sep + "Minutes", "IPM.Task", null)));
         Assert.Equal("IPF.Task", Child(Child(pServer.PublicFoldersRoot, "Board"), "Minutes").FolderClass);
     }
 
@@ -88,8 +88,8 @@ public unsafe class LoginManagerTests
     {
         CDravilixOffice365ProjectLoginManager pManager = NewManager("old.login.test", DateTime.UtcNow.AddMinutes(-1), out _, out _);
         ST_ErrorInfo info = default;
-        Assert.False(pManager.GetFolderHandele("A", "IPF.Note", &info));
-        Assert.False(pManager.GetPublicFolderHandele("A", "IPF.Note", &info));
+        Assert.False(pManager.GetFolderHandle("A", "IPF.Note", &info));
+        Assert.False(pManager.GetPublicFolderHandle("A", "IPF.Note", &info));
 
         Assert.False(pManager.Login("https://old.login.test/EWS/Exchange.asmx", User, &info));
         Assert.Contains("(401)", new string(info.strErrorMessage));
@@ -114,7 +114,7 @@ public unsafe class LoginManagerTests
 
         // A restarted server no longer knows the session's token.
         StandInExchangeServer.Start("restart.login.test", ExchangeVersion.Exchange2013_SP1);
-        Assert.False(pManager.GetFolderHandele("A" + Sep + "B", "IPF.Note" + Sep + "IPF.Note", &info));
+        Assert.False(pManager.GetFolderHandle("A" + Sep + "B", "IPF.Note" + Sep + "IPF.Note", &info));
         Assert.Equal("The server refused the access token (401).", new string(info.strErrorMessage));
     }
 
@@ -125,6 +125,6 @@ public unsafe class LoginManagerTests
         ST_ErrorInfo info = default;
 
         pManager.Dispose();
-        Assert.False(pManager.GetFolderHandele("A", "IPF.Note", &info));
+        Assert.False(pManager.GetFolderHandle("A", "IPF.Note", &info));
     }
 }

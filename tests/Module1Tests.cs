@@ -311,13 +311,13 @@ public unsafe class Module1Tests
     public void AppExitFreesTheJobLockAndTheGlobals()
     {
         CJobMBExportApp* pApp = (CJobMBExportApp*)New(176);
-        Module1.g_pEvetnUpdateJobInstance = Module1.SingleThreadLockConstruct((CSCSingleThreadLock*)New(28));
+        Module1.g_pEventUpdateJobInstance = Module1.SingleThreadLockConstruct((CSCSingleThreadLock*)New(28));
         Module1.g_pST_JOB_NAME = (ST_JOB_NAME*)New(88);
         Module1.g_pST_O365_TO_GSUIT_MIGRATION_JOB = (ST_O365_TO_GSUIT_MIGRATION_JOB*)New(792);
         Module1.g_pST_GSUIT_PROJECT_DETAILS = (ST_GSUIT_PROJECT_DETAILS*)New(112);
         Module1.g_pST_O365_PROJECT_DETAILS = (ST_O365_PROJECT_DETAILS*)New(120);
         Module1.JobMBExportAppExitInstance(pApp);
-        Assert.True(Module1.g_pEvetnUpdateJobInstance == null);
+        Assert.True(Module1.g_pEventUpdateJobInstance == null);
         Module1.JobMBExportAppFreeGlobals(pApp);
         Module1.JobMBExportAppFreeGlobals(pApp);
         Assert.True(Module1.g_pST_JOB_NAME == null && Module1.g_pST_O365_TO_GSUIT_MIGRATION_JOB == null);

@@ -7,13 +7,13 @@ namespace ExchMailbox
     /// </summary>
     public class ST_DEFAULT_FOLDER_MANAGER : IDisposable
     {
-        public void ReleseAllData()
+        public void ReleaseAllData()
         {
         }
 
         public void Dispose()
         {
-            ReleseAllData();
+            ReleaseAllData();
         }
     }
 }

@@ -14,24 +14,24 @@ namespace VelmeRio
 
         /// <summary>
         /// Stores the settings of a first connect and builds the service through
-        /// InitializeNewExchangeService. iInitalizeType is 0 (impersonate), 1 (on-premise), 2 (access
+        /// InitializeNewExchangeService. iInitializeType is 0 (impersonate), 1 (on-premise), 2 (access
         /// token of the account sAccountId through m_pPublicClientApp) or 3 (Amazon). The login and
         /// password go on the service as web credentials, which every later rebuild takes over; the
         /// access-token connect replaces them with OAuth credentials and is the only online session,
         /// whose token expiry is checked.
         /// </summary>
-        public Boolean InitializeMailbox(Int32 iInitalizeType, String strServerName, String sLoginUserName, String strPassword,
+        public Boolean InitializeMailbox(Int32 iInitializeType, String strServerName, String sLoginUserName, String strPassword,
             String sImpersonateUserName, Int32 iExchangeVersion, String sAccountId, ref char[] strError)
         {
-            m_iInitalizeType = iInitalizeType;
+            m_iInitializeType = iInitializeType;
             m_strServerName = strServerName;
             m_sLoginUserName = sLoginUserName;
             m_sImpersonateUserName = sImpersonateUserName;
             m_iExchangeVersion = iExchangeVersion;
             m_sAccountId = sAccountId;
-            m_bIsConnectionOnline = iInitalizeType == 2;
-            m_pExchaneService = new ExchangeService(GetServerVersion());
-            m_pExchaneService.Credentials = new WebCredentials(m_sLoginUserName, strPassword);
+            m_bIsConnectionOnline = iInitializeType == 2;
+            m_pExchangeService = new ExchangeService(GetServerVersion());
+            m_pExchangeService.Credentials = new WebCredentials(m_sLoginUserName, strPassword);
             return InitializeNewExchangeService(ref strError);
         }
 
@@ -63,7 +63,7 @@ namespace VelmeRio
         private Boolean InitializeNewMailbox(Boolean bIsImpersonate, Boolean bIsAccessToken, ref char[] strError)
         {
             ExchangeService pExchangeService = new ExchangeService(GetServerVersion());
-            pExchangeService.Credentials = m_pExchaneService?.Credentials;
+            pExchangeService.Credentials = m_pExchangeService?.Credentials;
             if (m_iServerTimeOut > 0)
             {
                 pExchangeService.Timeout = m_iServerTimeOut;
@@ -72,7 +72,7 @@ namespace VelmeRio
             {
                 pExchangeService.ImpersonatedUserId = new ImpersonatedUserId(ConnectingIdType.SmtpAddress, m_sImpersonateUserName);
             }
-            m_pExchaneService = pExchangeService;
+            m_pExchangeService = pExchangeService;
             try
             {
                 pExchangeService.Url = new Uri("https://" + m_strServerName + "/EWS/Exchange.asmx");
@@ -104,7 +104,7 @@ namespace VelmeRio
                     .WithForceRefresh(true).ExecuteAsync().GetAwaiter().GetResult();
                 m_strAccessToken = pResult.AccessToken;
                 m_dtAccessTokenExpire = pResult.ExpiresOn.LocalDateTime;
-                m_pExchaneService.Credentials = new OAuthCredentials(m_strAccessToken);
+                m_pExchangeService.Credentials = new OAuthCredentials(m_strAccessToken);
                 return true;
             }
             catch (Exception pException)
@@ -118,7 +118,7 @@ namespace VelmeRio
         {
             try
             {
-                m_pCurrentExchangeFolderInfo = Folder.Bind(m_pExchaneService, new FolderId(strFolderId), m_pExchangeEWSPropertyObject.GetFolderNodePropertySet());
+                m_pCurrentExchangeFolderInfo = Folder.Bind(m_pExchangeService, new FolderId(strFolderId), m_pExchangeEWSPropertyObject.GetFolderNodePropertySet());
                 return true;
             }
             catch (Exception pException)
@@ -130,7 +130,7 @@ namespace VelmeRio
 
         /// <summary>
         /// Binds the message. A busy mailbox is waited out and retried without counting an attempt;
-        /// any other failure is retried after m_iServerSleepTime until m_iServerReadAttamptCount
+        /// any other failure is retried after m_iServerSleepTime until m_iServerReadAttemptCount
         /// attempts (at least one) have failed, or the job stops.
         /// </summary>
         public EmailMessage GetMessageUsingPropertySet(String strItemId, PropertySet pPropertySet, ref char[] strError)
@@ -142,17 +142,17 @@ namespace VelmeRio
                 String strReason;
                 try
                 {
-                    return EmailMessage.Bind(m_pExchaneService, new ItemId(strItemId), pPropertySet);
+                    return EmailMessage.Bind(m_pExchangeService, new ItemId(strItemId), pPropertySet);
                 }
                 catch (ServiceResponseException pException) when (GetBackOffMilliseconds(pException) > 0)
                 {
                     strReason = AppendServiceResponse(pException.Response);
-                    bIsRetry = EWSBusyBackOfMiliSecond(GetBackOffMilliseconds(pException));
+                    bIsRetry = EWSBusyBackOffMilliseconds(GetBackOffMilliseconds(pException));
                 }
                 catch (Exception pException)
                 {
                     strReason = GetErrorReason(pException);
-                    bIsRetry = ++iAttempt < m_iServerReadAttamptCount && RetrySleepTime(m_iServerSleepTime);
+                    bIsRetry = ++iAttempt < m_iServerReadAttemptCount && RetrySleepTime(m_iServerSleepTime);
                 }
                 if (!bIsRetry)
                 {

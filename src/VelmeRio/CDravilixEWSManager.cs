@@ -18,19 +18,19 @@ namespace VelmeRio
     {
         public String m_sConnectionError;
         public Int32 m_bIsConnectionWasClosed;
-        public Int32 m_iServiceRequestAttamtCount;
+        public Int32 m_iServiceRequestAttemptCount;
         private String m_sImpersonateUserName;
         public CExchangeEWSPropertyObject m_pExchangeEWSPropertyObject;
 
         public Boolean m_bIsInitializeFolderPropertySet;
         public Boolean m_bIsExchange2013OrUpper;
         public IPublicClientApplication m_pPublicClientApp;
-        public Int32 m_iServerReadAttamptCount;
+        public Int32 m_iServerReadAttemptCount;
         public Int32 m_iServerSleepTime;
         public Int32 m_iServerTimeOut;
         public String m_pStrItemCollectionError;
         public FindItemsResults<Item> m_pItemCollection;
-        public ExchangeService m_pExchaneService;
+        public ExchangeService m_pExchangeService;
         public Boolean m_bIsInitializeNewService;
         public Boolean m_bIsCallFromThread;
         private DateTime m_dtAccessTokenExpire;
@@ -48,8 +48,8 @@ namespace VelmeRio
         private Int32 m_bIsGroupMailbox;
         private Int32 m_iExchangeVersion;
         private Int32 m_iMailboxType;
-        private Int32 m_iInitalizeType;
-        private Boolean m_bAccsessTokanWriteFalse;
+        private Int32 m_iInitializeType;
+        private Boolean m_bAccessTokenWriteFalse;
         private Boolean m_bIsConnectionOnline;
         private Folder m_pCurrentExchangeFolderInfo;
         private Folder m_pRootExchangeFolderInfo;
@@ -58,33 +58,33 @@ namespace VelmeRio
         public Boolean m_bIsArchive;
         public Boolean m_bIsPublicFolder;
         // Guards the busy delay and the waiter count that the threads of all managers share.
-        private static readonly Object m_objBackOfLock = new Object();
+        private static readonly Object m_objBackOffLock = new Object();
 
         private void DestroyManager()
         {
-            ReleseAllData();
+            ReleaseAllData();
         }
         /// <summary>
         /// Returns 30 s for the three mailbox-unavailable errors and 0 for any other error. A
-        /// result of 0 makes EWSBusyBackOfMiliSecond return false unless another caller has posted
+        /// result of 0 makes EWSBusyBackOffMilliseconds return false unless another caller has posted
         /// a delay.
         /// </summary>
         public Int32 GetBackOffMilliseconds(ServiceResponseException exception)
         {
-            Int32 iBackOffMiliSecond = 0;
+            Int32 iBackOffMilliseconds = 0;
             if (exception.ErrorCode == ServiceError.ErrorMailboxStoreUnavailable)
             {
-                iBackOffMiliSecond = 30 * 1000;
+                iBackOffMilliseconds = 30 * 1000;
             }
             else if (exception.ErrorCode == ServiceError.ErrorMailboxMoveInProgress)
             {
-                iBackOffMiliSecond = 30 * 1000;
+                iBackOffMilliseconds = 30 * 1000;
             }
             else if (exception.ErrorCode == ServiceError.ErrorMailboxLogonFailed)
             {
-                iBackOffMiliSecond = 30 * 1000;
+                iBackOffMilliseconds = 30 * 1000;
             }
-            return iBackOffMiliSecond;
+            return iBackOffMilliseconds;
         }
         /// <summary>
         /// Maps the stored version index to an EWS schema version. Index 6 and every unlisted value
@@ -148,7 +148,7 @@ namespace VelmeRio
         {
             m_bIsConnectionWasClosed = 0;
             m_sConnectionError = null;
-            m_iServiceRequestAttamtCount = 0;
+            m_iServiceRequestAttemptCount = 0;
             if (m_pExchangeEWSPropertyObject == null)
             {
                 m_pExchangeEWSPropertyObject = new CExchangeEWSPropertyObject();
@@ -178,7 +178,7 @@ namespace VelmeRio
         /// Empties the folder list in place, removing from the end so the remaining indices stay
         /// valid. A null list, or null Folders, is ignored.
         /// </summary>
-        public void ReleseFolderCollectionData(FindFoldersResults pFolderList)
+        public void ReleaseFolderCollectionData(FindFoldersResults pFolderList)
         {
             if (pFolderList != null)
             {
@@ -199,12 +199,12 @@ namespace VelmeRio
         }
         /// <summary>
         /// Decides whether a property id is copied. Zero is never copied. A named id
-        /// (bisNamedProperty == 1) is rejected above 0xFFFE or when it is one of the listed ids.
+        /// (bIsNamedProperty == 1) is rejected above 0xFFFE or when it is one of the listed ids.
         /// Any other id is rejected above 0x8000, inside the listed ranges, or when it is one of
         /// the single ids below. Everything else returns true. strMessageClass does not affect the
         /// result.
         /// </summary>
-        public Boolean IsItemPropertiesProcess(String strMessageClass, Int64 lLongId, Int32 bisNamedProperty)
+        public Boolean IsItemPropertiesProcess(String strMessageClass, Int64 lLongId, Int32 bIsNamedProperty)
         {
             if (lLongId == 0)
             {
@@ -212,7 +212,7 @@ namespace VelmeRio
             }
             Boolean bIsValid = true;
 
-            if (bisNamedProperty == 1)
+            if (bIsNamedProperty == 1)
             {
                 if (lLongId > 0xFFFE)
                 {
@@ -282,11 +282,11 @@ namespace VelmeRio
             return m_strWebAccessToken;
         }
         /// <summary>
-        /// Treats the token as expired if it expires within iMiut minutes from now, or if the
+        /// Treats the token as expired if it expires within iMinute minutes from now, or if the
         /// connection was marked as closed. When offline it always reports the token as not
         /// expired, so no credential refresh is triggered.
         /// </summary>
-        public Boolean CheckAccessTokenExpire(Int32 iMiut)
+        public Boolean CheckAccessTokenExpire(Int32 iMinute)
         {
             if (m_bIsConnectionOnline == false)
             {
@@ -295,7 +295,7 @@ namespace VelmeRio
             Boolean bIsExpired = true;
             DateTime dtAccessTokenExpire;
             DateTime dtToday = DateTime.Now;
-            dtAccessTokenExpire = dtToday.AddMinutes((double)iMiut);
+            dtAccessTokenExpire = dtToday.AddMinutes((double)iMinute);
             if (m_dtAccessTokenExpire > dtAccessTokenExpire)
             {
                 bIsExpired = false;
@@ -308,80 +308,80 @@ namespace VelmeRio
         }
         /// <summary>
         /// Waits out a server-busy delay and returns true when the job may retry. The delay is
-        /// shared through Module1.g_iBackOfMiliSecond, so concurrent callers wait for the largest
+        /// shared through Module1.g_iBackOffMilliseconds, so concurrent callers wait for the largest
         /// delay any of them has asked for. Returns false when the delay is zero or less, when the
         /// job is stopped, or when the access token expires within 5 minutes.
         /// </summary>
-        public Boolean EWSBusyBackOfMiliSecond(Int32 iBackOfMiliSecond)
+        public Boolean EWSBusyBackOffMilliseconds(Int32 iBackOffMilliseconds)
         {
             Boolean bIsReturn = true;
 
             // Pads the requested delay. Anything over 20 minutes is capped at 1,200,000 ms. Over 1
             // minute adds 10 s, so 90,000 becomes 100,000. Over 30 s adds 5 s, so 45,000 becomes
             // 50,000. Delays of 30 s or less are used as given.
-            if (iBackOfMiliSecond > (20 * 60 * 1000))
+            if (iBackOffMilliseconds > (20 * 60 * 1000))
             {
-                iBackOfMiliSecond = 20 * 60 * 1000;
+                iBackOffMilliseconds = 20 * 60 * 1000;
             }
-            else if (iBackOfMiliSecond > (1 * 60 * 1000))
+            else if (iBackOffMilliseconds > (1 * 60 * 1000))
             {
-                iBackOfMiliSecond += 10 * 1000;
+                iBackOffMilliseconds += 10 * 1000;
             }
-            else if (iBackOfMiliSecond > (30 * 1000))
+            else if (iBackOffMilliseconds > (30 * 1000))
             {
-                iBackOfMiliSecond += (5 * 1000);
+                iBackOffMilliseconds += (5 * 1000);
             }
             // If another caller already posted a longer delay, this call adopts it. Otherwise this
             // call's delay becomes the shared maximum.
-            if ((Module1.g_iBackOfMiliSecond > 0) && (Module1.g_iBackOfMiliSecond > iBackOfMiliSecond))
+            if ((Module1.g_iBackOffMilliseconds > 0) && (Module1.g_iBackOffMilliseconds > iBackOffMilliseconds))
             {
-                iBackOfMiliSecond = Module1.g_iBackOfMiliSecond;
+                iBackOffMilliseconds = Module1.g_iBackOffMilliseconds;
             }
             else
             {
-                lock (m_objBackOfLock)
+                lock (m_objBackOffLock)
                 {
-                    Module1.g_iBackOfMiliSecond = Module1.g_iBackOfMiliSecond >= iBackOfMiliSecond ? Module1.g_iBackOfMiliSecond : iBackOfMiliSecond;
+                    Module1.g_iBackOffMilliseconds = Module1.g_iBackOffMilliseconds >= iBackOffMilliseconds ? Module1.g_iBackOffMilliseconds : iBackOffMilliseconds;
                 }
             }
-            Int32 iCurrentBackOfTime = iBackOfMiliSecond;
+            Int32 iCurrentBackOffTime = iBackOffMilliseconds;
             const Int32 SleepSecond = 1000;
 
             // This check comes after the shared value is merged, so a zero request still waits
             // when another caller has posted a delay.
-            if (iBackOfMiliSecond <= 0)
+            if (iBackOffMilliseconds <= 0)
             {
                 return false;
             }
             // Counts the callers that are waiting. The last one to leave clears the shared delay.
-            lock (m_objBackOfLock)
+            lock (m_objBackOffLock)
             {
-                Module1.g_iEWSBusyBackOfMiliSecondRunningCount++;
+                Module1.g_iEWSBusyBackOffMillisecondsRunningCount++;
             }
             bIsReturn = true;
-            if (Module1.g_dwJobRunningStatus != Module1.ENUM_RUNNIG_STATUS.STOP_RUNNING)
+            if (Module1.g_dwJobRunningStatus != Module1.ENUM_RUNNING_STATUS.STOP_RUNNING)
             {
                 // Sleeps in 1 s steps so a stop request is noticed within a second.
                 while (true)
                 {
                     Module1.Sleep(SleepSecond);
-                    iBackOfMiliSecond -= SleepSecond;
+                    iBackOffMilliseconds -= SleepSecond;
                     // If another caller raised the shared delay during the wait, the remaining
                     // time grows by the difference. The wait then ends no earlier than the longest
                     // delay posted.
-                    if (iCurrentBackOfTime < Module1.g_iBackOfMiliSecond)
+                    if (iCurrentBackOffTime < Module1.g_iBackOffMilliseconds)
                     {
-                        iBackOfMiliSecond += Module1.g_iBackOfMiliSecond - iCurrentBackOfTime;
-                        iCurrentBackOfTime = Module1.g_iBackOfMiliSecond;
+                        iBackOffMilliseconds += Module1.g_iBackOffMilliseconds - iCurrentBackOffTime;
+                        iCurrentBackOffTime = Module1.g_iBackOffMilliseconds;
                     }
                     // When 1 s or less remains, sleeps one final second and leaves. A 3,000 ms
                     // delay therefore sleeps 1 + 1 + 1 s.
-                    if (iBackOfMiliSecond <= SleepSecond)
+                    if (iBackOffMilliseconds <= SleepSecond)
                     {
                         Module1.Sleep(SleepSecond);
                         break;
                     }
-                    if (Module1.g_dwJobRunningStatus == Module1.ENUM_RUNNIG_STATUS.STOP_RUNNING)
+                    if (Module1.g_dwJobRunningStatus == Module1.ENUM_RUNNING_STATUS.STOP_RUNNING)
                     {
                         bIsReturn = false;
                         break;
@@ -395,19 +395,19 @@ namespace VelmeRio
             // The remaining time is still positive after a normal exit. When the job is still
             // running, the token is checked here so that the retry is not made with a token that
             // expires within 5 minutes.
-            if ((iBackOfMiliSecond > 0) && (Module1.g_dwJobRunningStatus != Module1.ENUM_RUNNIG_STATUS.STOP_RUNNING))
+            if ((iBackOffMilliseconds > 0) && (Module1.g_dwJobRunningStatus != Module1.ENUM_RUNNING_STATUS.STOP_RUNNING))
             {
                 if (CheckAccessTokenExpire(5))
                 {
                     bIsReturn = false;
                 }
             }
-            lock (m_objBackOfLock)
+            lock (m_objBackOffLock)
             {
-                Module1.g_iEWSBusyBackOfMiliSecondRunningCount--;
+                Module1.g_iEWSBusyBackOffMillisecondsRunningCount--;
                 // The shared delay is reset only when no other caller is still waiting. Otherwise it
                 // keeps the value the others rely on.
-                Module1.g_iBackOfMiliSecond = Module1.g_iEWSBusyBackOfMiliSecondRunningCount == 0 ? 0 : Module1.g_iBackOfMiliSecond;
+                Module1.g_iBackOffMilliseconds = Module1.g_iEWSBusyBackOffMillisecondsRunningCount == 0 ? 0 : Module1.g_iBackOffMilliseconds;
             }
             if (bIsReturn == true)
             {
@@ -418,37 +418,37 @@ namespace VelmeRio
             return bIsReturn;
         }
         /// <summary>
-        /// Applies the same padding and cap as EWSBusyBackOfMiliSecond, then publishes the result
+        /// Applies the same padding and cap as EWSBusyBackOffMilliseconds, then publishes the result
         /// as the shared delay without sleeping. The caller's value is raised to the shared delay
         /// when that is larger. The shared value only ever grows here.
         /// </summary>
-        public void UpdateEWSBusyBackOfMiliSecond(ref Int32 iBackOfMiliSecond)
+        public void UpdateEWSBusyBackOffMilliseconds(ref Int32 iBackOffMilliseconds)
         {
-            Int32 iTempBackOfTime = iBackOfMiliSecond;
+            Int32 iTempBackOffTime = iBackOffMilliseconds;
 
-            if (iTempBackOfTime > (20 * 60 * 1000))
+            if (iTempBackOffTime > (20 * 60 * 1000))
             {
-                iBackOfMiliSecond = 20 * 60 * 1000;
+                iBackOffMilliseconds = 20 * 60 * 1000;
             }
-            else if (iTempBackOfTime > (1 * 60 * 1000))
+            else if (iTempBackOffTime > (1 * 60 * 1000))
             {
-                iBackOfMiliSecond = iTempBackOfTime + (10 * 1000);
+                iBackOffMilliseconds = iTempBackOffTime + (10 * 1000);
             }
-            else if (iTempBackOfTime > (30 * 1000))
+            else if (iTempBackOffTime > (30 * 1000))
             {
-                iBackOfMiliSecond = iTempBackOfTime + (5 * 1000);
-            }
-
-            if ((Module1.g_iBackOfMiliSecond > 0) && (Module1.g_iBackOfMiliSecond > iBackOfMiliSecond))
-            {
-                iBackOfMiliSecond = Module1.g_iBackOfMiliSecond;
+                iBackOffMilliseconds = iTempBackOffTime + (5 * 1000);
             }
 
-            lock (m_objBackOfLock)
+            if ((Module1.g_iBackOffMilliseconds > 0) && (Module1.g_iBackOffMilliseconds > iBackOffMilliseconds))
             {
-                Int32 iTmpBackOfMiliSecond = iBackOfMiliSecond;
+                iBackOffMilliseconds = Module1.g_iBackOffMilliseconds;
+            }
 
-                Module1.g_iBackOfMiliSecond = Module1.g_iBackOfMiliSecond >= iTmpBackOfMiliSecond ? Module1.g_iBackOfMiliSecond : iTmpBackOfMiliSecond;
+            lock (m_objBackOffLock)
+            {
+                Int32 iTmpBackOffMilliseconds = iBackOffMilliseconds;
+
+                Module1.g_iBackOffMilliseconds = Module1.g_iBackOffMilliseconds >= iTmpBackOffMilliseconds ? Module1.g_iBackOffMilliseconds : iTmpBackOffMilliseconds;
             }
         }
         /// <summary>
@@ -457,12 +457,12 @@ namespace VelmeRio
         /// remaining time goes 1,500, 1,000, 500, and then one final sleep. Values of 500 or less
         /// still sleep 1 s.
         /// </summary>
-        public Boolean RetrySleepTime(Int32 iSetSllepTime)
+        public Boolean RetrySleepTime(Int32 iSetSleepTime)
         {
             Boolean bIsReturn = true;
 
-            Int32 iSleepSecond = iSetSllepTime == 0 ? (2 * 1000) : iSetSllepTime;
-            if (Module1.g_dwJobRunningStatus != Module1.ENUM_RUNNIG_STATUS.STOP_RUNNING)
+            Int32 iSleepSecond = iSetSleepTime == 0 ? (2 * 1000) : iSetSleepTime;
+            if (Module1.g_dwJobRunningStatus != Module1.ENUM_RUNNING_STATUS.STOP_RUNNING)
             {
                 while (true)
                 {
@@ -473,7 +473,7 @@ namespace VelmeRio
                         Module1.Sleep(500);
                         break;
                     }
-                    if (Module1.g_dwJobRunningStatus == Module1.ENUM_RUNNIG_STATUS.STOP_RUNNING)
+                    if (Module1.g_dwJobRunningStatus == Module1.ENUM_RUNNING_STATUS.STOP_RUNNING)
                     {
                         bIsReturn = false;
                         break;
@@ -492,20 +492,20 @@ namespace VelmeRio
         /// cycle 1, 2, 3, 4, 5, 1 … seconds (15 s per cycle), so 60,000 ms takes four cycles. The
         /// wait ends early when the shared delay is cleared or the job stops.
         /// </summary>
-        public void WaitBusyBackOfMiliSecond()
+        public void WaitBusyBackOffMilliseconds()
         {
-            if (Module1.g_iBackOfMiliSecond > 0)
+            if (Module1.g_iBackOffMilliseconds > 0)
             {
                 Int32 iCurrentSleepTime;
-                Int32 iSleepTime = Module1.g_iBackOfMiliSecond > ((60 * 1000)) ? Module1.g_iBackOfMiliSecond : ((60 * 1000));
+                Int32 iSleepTime = Module1.g_iBackOffMilliseconds > ((60 * 1000)) ? Module1.g_iBackOffMilliseconds : ((60 * 1000));
                 iCurrentSleepTime = 1 * (1000);
-                while ((iSleepTime > 0) && (Module1.g_dwJobRunningStatus != Module1.ENUM_RUNNIG_STATUS.STOP_RUNNING))
+                while ((iSleepTime > 0) && (Module1.g_dwJobRunningStatus != Module1.ENUM_RUNNING_STATUS.STOP_RUNNING))
                 {
                     iSleepTime = iSleepTime - iCurrentSleepTime;
                     Module1.Sleep(iCurrentSleepTime);
                     iCurrentSleepTime += (1000);
                     iCurrentSleepTime = iCurrentSleepTime <= (5000) ? iCurrentSleepTime : 1 * (1000);
-                    if (Module1.g_iBackOfMiliSecond <= 0)
+                    if (Module1.g_iBackOffMilliseconds <= 0)
                     {
                         break;
                     }
@@ -532,7 +532,7 @@ namespace VelmeRio
         /// end, then drops the result. The last error text is cleared even when there is no cached
         /// result.
         /// </summary>
-        public void ReleseItemCollectionData()
+        public void ReleaseItemCollectionData()
         {
             m_pStrItemCollectionError = null;
             if (m_pItemCollection != null)
@@ -570,11 +570,11 @@ namespace VelmeRio
         /// while its reference is still held. Afterwards, a new service must be initialized before
         /// any further request.
         /// </summary>
-        public void ReleseAllData()
+        public void ReleaseAllData()
         {
             m_bIsInitializeNewService = false;
             m_bIsConnectionWasClosed = 0;
-            ReleseItemCollectionData();
+            ReleaseItemCollectionData();
             if (m_pCurrentExchangeFolderInfo != null)
             {
                 m_pCurrentExchangeFolderInfo = null;
@@ -585,14 +585,14 @@ namespace VelmeRio
             }
             // This call is not guarded, so the default folder manager must exist whenever this
             // runs.
-            m_objST_DEFAULT_FOLDER_MANAGER.ReleseAllData();
+            m_objST_DEFAULT_FOLDER_MANAGER.ReleaseAllData();
             if (m_pPublicClientApp != null)
             {
                 m_pPublicClientApp = null;
             }
-            if (m_pExchaneService != null)
+            if (m_pExchangeService != null)
             {
-                m_pExchaneService = null;
+                m_pExchangeService = null;
             }
             if (m_pExchangeEWSPropertyObject != null)
             {
@@ -606,7 +606,7 @@ namespace VelmeRio
             m_sAccessTokenFilePath = null;
             m_iServerTimeOut = 0;
             m_iServerSleepTime = 0;
-            m_iServerReadAttamptCount = 0;
+            m_iServerReadAttemptCount = 0;
             m_sMailboxHeaderUserName = null;
             m_bIsGroupMailbox = 0;
             m_sGroupMailboxName = null;
@@ -620,7 +620,7 @@ namespace VelmeRio
         }
 
         /// <summary>
-        /// Rebuilds the service with the method that matches m_iInitalizeType (0 to 3). Any other
+        /// Rebuilds the service with the method that matches m_iInitializeType (0 to 3). Any other
         /// value leaves the result false. The current folder id is read before the rebuild so the
         /// same folder can be reopened afterwards. When that folder exists, the result of
         /// UpdateLastFolder replaces the result of the rebuild.
@@ -634,19 +634,19 @@ namespace VelmeRio
             Boolean bIsInitialize = false;
 
             String strFolderId = GetCurFolderId();
-            if (m_iInitalizeType == 1)
+            if (m_iInitializeType == 1)
             {
                 bIsInitialize = InitializeNewNormalOnPremiseMailbox(ref strError);
             }
-            if (m_iInitalizeType == 0)
+            if (m_iInitializeType == 0)
             {
                 bIsInitialize = InitializeNewImpersonateOnPremiseMailbox(ref strError);
             }
-            if (m_iInitalizeType == 2)
+            if (m_iInitializeType == 2)
             {
                 bIsInitialize = InitializeNewAccessToken(ref strError);
             }
-            if (m_iInitalizeType == 3)
+            if (m_iInitializeType == 3)
             {
                 bIsInitialize = InitializeNewAmazonWebMailMailbox(ref strError);
             }
@@ -875,7 +875,7 @@ namespace VelmeRio
         /// </summary>
         public EmailMessage GetMimeContentFailedEmailMessage(String strMessageId, ref char[] strError)
         {
-            if (m_pExchaneService != null && strMessageId != null && strMessageId != "")
+            if (m_pExchangeService != null && strMessageId != null && strMessageId != "")
             {
                 PropertySet pEmailPropertyList = m_pExchangeEWSPropertyObject.GetEmailPropertyList();
                 pEmailPropertyList.Add(ItemSchema.HasAttachments);
@@ -1184,7 +1184,7 @@ namespace VelmeRio
         /// 4126 and 4127 for arrays) become String or StringArray. Unlisted values return
         /// ApplicationTime.
         /// </summary>
-        public MapiPropertyType GetEWsPropertyDataType(int iDatatype)
+        public MapiPropertyType GetEWSPropertyDataType(int iDatatype)
         {
             MapiPropertyType iMapiPropertyType = MapiPropertyType.ApplicationTime;
 
