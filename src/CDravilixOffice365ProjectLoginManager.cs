@@ -41,15 +41,15 @@ internal partial class CDravilixOffice365ProjectLoginManager : IDisposable
 
     public Aspose.Email.Clients.Exchange.WebService.ExchangeVersion GetServerVersion()
     {
-        // With no client, this returns enum value 2 instead of throwing.
-        int nExchangeVersion = 2;
+        // With no client, this returns Exchange2010 instead of throwing.
+        Aspose.Email.Clients.Exchange.WebService.ExchangeVersion nExchangeVersion = Aspose.Email.Clients.Exchange.WebService.ExchangeVersion.Exchange2010;
         Aspose.Email.Clients.Exchange.WebService.IEWSClient pIEWSClient = this.m_pIEWSClient;
         if (pIEWSClient != null)
         {
-            nExchangeVersion = (int)pIEWSClient.ServerVersion;
+            nExchangeVersion = pIEWSClient.ServerVersion;
         }
 
-        return (Aspose.Email.Clients.Exchange.WebService.ExchangeVersion)nExchangeVersion;
+        return nExchangeVersion;
     }
 
     public void EnableAutoRegistrationGetAllMailboxes()

@@ -46,7 +46,7 @@ internal class CDravilixOneDriveManager : IDisposable
         bool bRet = true;
 
         DateTime dtNow = DateTime.Now;
-        bRet = m_dtAccessTokenExpire <= dtNow ? true : false;
+        bRet = m_dtAccessTokenExpire <= dtNow;
 
         return bRet;
     }

@@ -731,26 +731,26 @@ class CExchangeEWSPropertyObject
     /// </summary>
     public FolderView GetFolderView(int iPageSize)
     {
-        PropertySet ItemPropList;
-        FolderView FolderPropList;
+        PropertySet FolderPropList;
+        FolderView ReturnFolderView;
 
-        ItemPropList = new PropertySet();
-        ItemPropList.Add(FolderSchema.Id);
-        ItemPropList.Add(FolderSchema.DisplayName);
+        FolderPropList = new PropertySet();
+        FolderPropList.Add(FolderSchema.Id);
+        FolderPropList.Add(FolderSchema.DisplayName);
         // WellKnownFolderName is marked in the library as available only from Exchange 2013.
         // Asking for it against an older server version makes the request fail, so it is added
         // only when the flag is set.
         if (m_bIsExchange2013OrUpper)
         {
-            ItemPropList.Add(FolderSchema.WellKnownFolderName);
+            FolderPropList.Add(FolderSchema.WellKnownFolderName);
         }
-        ItemPropList.Add(FolderSchema.FolderClass);
-        ItemPropList.Add(FolderSchema.TotalCount);
-        ItemPropList.Add(new ExtendedPropertyDefinition(0x10F4, MapiPropertyType.Boolean));
-        FolderPropList = new FolderView(iPageSize, 0);
-        FolderPropList.PropertySet = ItemPropList;
+        FolderPropList.Add(FolderSchema.FolderClass);
+        FolderPropList.Add(FolderSchema.TotalCount);
+        FolderPropList.Add(new ExtendedPropertyDefinition(0x10F4, MapiPropertyType.Boolean));
+        ReturnFolderView = new FolderView(iPageSize, 0);
+        ReturnFolderView.PropertySet = FolderPropList;
 
-        return FolderPropList;
+        return ReturnFolderView;
     }
 
     /// <summary>

@@ -187,7 +187,6 @@ namespace VelmeRio
                 {
                     for (int iIndex = pFolders.Count - 1; iIndex >= 0; iIndex--)
                     {
-                        Folder pFolder = pFolders[iIndex];
                         pFolders.RemoveAt(iIndex);
                     }
                 }
@@ -295,7 +294,7 @@ namespace VelmeRio
             Boolean bIsExpired = true;
             DateTime dtAccessTokenExpire;
             DateTime dtToday = DateTime.Now;
-            dtAccessTokenExpire = dtToday.AddMinutes((double)iMinute);
+            dtAccessTokenExpire = dtToday.AddMinutes(iMinute);
             if (m_dtAccessTokenExpire > dtAccessTokenExpire)
             {
                 bIsExpired = false;
@@ -446,9 +445,7 @@ namespace VelmeRio
 
             lock (m_objBackOffLock)
             {
-                Int32 iTmpBackOffMilliseconds = iBackOffMilliseconds;
-
-                Module1.g_iBackOffMilliseconds = Module1.g_iBackOffMilliseconds >= iTmpBackOffMilliseconds ? Module1.g_iBackOffMilliseconds : iTmpBackOffMilliseconds;
+                Module1.g_iBackOffMilliseconds = Module1.g_iBackOffMilliseconds >= iBackOffMilliseconds ? Module1.g_iBackOffMilliseconds : iBackOffMilliseconds;
             }
         }
         /// <summary>
@@ -542,7 +539,6 @@ namespace VelmeRio
                 {
                     for (int iIndex = pItems.Count - 1; iIndex >= 0; iIndex--)
                     {
-                        Item pItem = pItems[iIndex];
                         pItems.RemoveAt(iIndex);
                     }
                     pItems.Clear();
@@ -557,7 +553,6 @@ namespace VelmeRio
                 {
                     for (int iIndex = HighlightTerms.Count - 1; iIndex >= 0; iIndex--)
                     {
-                        HighlightTerm pHighlightTerms = HighlightTerms[iIndex];
                         HighlightTerms.RemoveAt(iIndex);
                     }
                     HighlightTerms.Clear();
@@ -923,23 +918,18 @@ namespace VelmeRio
             }
             else
             {
-		if (exPropDef.PropertySetId != null)
-		{
-	                Guid gPropSetId = (Guid)exPropDef.PropertySetId;
-	                Int32? Id = exPropDef.Id;
-	                Int32? iIdconvert = exPropDef.Id;
-	                strPropName = String.Format(CultureInfo.CurrentCulture,
-	                    "[PropId:] 0x{0}, 0n{1} \n[PropSet:] {2}", Convert.ToString(Convert.ToInt32(iIdconvert), 16), Convert.ToString(Id), gPropSetId);
-		}
-		else
-		{
-			DefaultExtendedPropertySet propSet = (DefaultExtendedPropertySet)exPropDef.PropertySet;
-	                Int32? Id = exPropDef.Id;
-	                Int32? iIdconvert = exPropDef.Id;
-	                strPropName = String.Format(CultureInfo.CurrentCulture,
-	                    "[PropId:] 0x{0}, 0n{1} \n[PropSet:] {2}", Convert.ToString(Convert.ToInt32(iIdconvert), 16), Convert.ToString(Id), propSet );
-
-		}
+                if (exPropDef.PropertySetId != null)
+                {
+                    Guid gPropSetId = (Guid)exPropDef.PropertySetId;
+                    strPropName = String.Format(CultureInfo.CurrentCulture,
+                        "[PropId:] 0x{0}, 0n{1} \n[PropSet:] {2}", Convert.ToString(Convert.ToInt32(exPropDef.Id), 16), Convert.ToString(exPropDef.Id), gPropSetId);
+                }
+                else
+                {
+                    DefaultExtendedPropertySet propSet = (DefaultExtendedPropertySet)exPropDef.PropertySet;
+                    strPropName = String.Format(CultureInfo.CurrentCulture,
+                        "[PropId:] 0x{0}, 0n{1} \n[PropSet:] {2}", Convert.ToString(Convert.ToInt32(exPropDef.Id), 16), Convert.ToString(exPropDef.Id), propSet);
+                }
             }
             return strPropName;
         }
@@ -1021,7 +1011,6 @@ namespace VelmeRio
             Array pValueArray = null;
             Int32 iIndex;
             PropertyDataType iMapiPropertyDataType = (PropertyDataType)pMapiProperty.DataType;
-            pValueArray = null;
 
             if (iMapiPropertyDataType == PropertyDataType.MultipleInteger32)
             {
