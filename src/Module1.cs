@@ -299,19 +299,19 @@ internal partial class Module1
 		// a raw byte copy, so each copy owns its own string.
 		*(sbyte*)((byte*)pST_LIVE_MAIL_DATADest + 44) = *(sbyte*)((byte*)pST_LIVE_MAIL_DATASrc + 44);
 		*(int*)((byte*)pST_LIVE_MAIL_DATADest + 4) = *(int*)((byte*)pST_LIVE_MAIL_DATASrc + 4);
-		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 8), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 8));
-		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 12), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 12));
-		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 24), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 24));
-		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 28), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 28));
+		Module1.AssignString((ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATADest + 8), (ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATASrc + 8));
+		Module1.AssignString((ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATADest + 12), (ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATASrc + 12));
+		Module1.AssignString((ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATADest + 24), (ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATASrc + 24));
+		Module1.AssignString((ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATADest + 28), (ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATASrc + 28));
 		*(sbyte*)((byte*)pST_LIVE_MAIL_DATADest + 32) = *(sbyte*)((byte*)pST_LIVE_MAIL_DATASrc + 32);
 		*(int*)((byte*)pST_LIVE_MAIL_DATADest + 36) = *(int*)((byte*)pST_LIVE_MAIL_DATASrc + 36);
-		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 16), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 16));
-		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 20), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 20));
-		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 40), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 40));
+		Module1.AssignString((ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATADest + 16), (ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATASrc + 16));
+		Module1.AssignString((ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATADest + 20), (ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATASrc + 20));
+		Module1.AssignString((ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATADest + 40), (ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATASrc + 40));
 		*(double*)((byte*)pST_LIVE_MAIL_DATADest + 64) = *(double*)((byte*)pST_LIVE_MAIL_DATASrc + 64);
 		*(double*)((byte*)pST_LIVE_MAIL_DATADest + 56) = *(double*)((byte*)pST_LIVE_MAIL_DATASrc + 56);
 		*(double*)((byte*)pST_LIVE_MAIL_DATADest + 72) = *(double*)((byte*)pST_LIVE_MAIL_DATASrc + 72);
-		Module1.AssignString((ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATADest + 48), (ATL.CStringHolder*)((byte*)pST_LIVE_MAIL_DATASrc + 48));
+		Module1.AssignString((ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATADest + 48), (ATL.CStringT*)((byte*)pST_LIVE_MAIL_DATASrc + 48));
 	}
 
 	internal unsafe static void CMIPLRemoveAll(CMIPL* pMIPL)

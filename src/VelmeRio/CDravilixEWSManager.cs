@@ -411,7 +411,7 @@ namespace VelmeRio
             if (bIsReturn == true)
             {
                 // Adds one extra second before a retry is allowed.
-                Module1.Sleep(1000);
+                Module1.Sleep(SleepSecond);
             }
             GC.KeepAlive(this);
             return bIsReturn;

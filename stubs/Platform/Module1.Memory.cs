@@ -96,7 +96,7 @@ internal partial class Module1
 
 	// A string slot holds the 32-bit address of a zero-terminated UTF-16 copy (0 = empty). The new
 	// copy is made before the old one is freed, so a slot may be assigned from itself.
-	internal unsafe static void AssignString(ATL.CStringHolder* pDest, ATL.CStringHolder* pSrc)
+	internal unsafe static void AssignString(ATL.CStringT* pDest, ATL.CStringT* pSrc)
 	{
 		char* ptr = (char*)(*(int*)pSrc);
 		char* ptr2 = null;

@@ -23,7 +23,7 @@ internal struct tagCOPYDATASTRUCT { } // dwData +0, cbData +4, lpData +8
 
 internal static class ATL
 {
-	internal struct CStringHolder { }
+	internal struct CStringT { }
 }
 
 internal partial class Module1
